@@ -1,0 +1,32 @@
+using UnityEngine;
+
+
+namespace UnityStandardAssets.Cameras
+{
+	public abstract class PivotBasedCameraRig : AbstractTargetFollower
+	{
+		// This script is designed to be placed on the root object of a camera rig,
+		// comprising 3 gameobjects, each parented to the next:
+
+		// 	Camera Rig
+		// 		Pivot
+		// 			Camera
+
+		protected Transform m_Cam; // the transform of the camera
+		protected Transform m_Pivot; // the point at which the camera pivots around
+		protected Vector3 m_LastTargetPosition;
+
+
+		/// <summary>
+		/// Virtual, so subclasses should call base.Awake before using m_Cam or m_Pivot.
+		/// </summary>
+		protected virtual void Awake()
+		{
+			// find the camera in the object hierarchy
+			m_Cam = GetComponentInChildren<Camera>().transform;
+			// This assumes the camera's parent is the pivot. The first enabled Camera found in the
+			// hierarchy is used, and if there is none this throws.
+			m_Pivot = m_Cam.parent;
+		}
+	}
+}
