@@ -1,4 +1,3 @@
-using U_r_g_utils;
 using UnityEngine;
 
 public class Achievements

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using U_r_g_utils;
 
 using System;
 

@@ -38,11 +38,10 @@ public class DetectPlayerFiring : MonoBehaviour
                 }
           
             go.GetComponent<BoxCollider>().enabled = false;
-
-                if (currentLevel == 8 || currentLevel == 9)
-                {
-                    go.gameObject.GetComponent<Animator>().SetBool("Dead", true);
-                }
+            }
+            if (currentLevel == 8 || currentLevel == 9)
+            {
+                go.gameObject.GetComponent<Animator>().SetBool("Dead", true);
             }
 
         }

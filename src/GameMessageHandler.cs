@@ -183,7 +183,7 @@ public class GameMessageHandler : MonoBehaviour {
 	
 	public void HideMessage() {
 		
-		if(isEnabled)
+		if(!isEnabled)
 			return;
 		
 		Dialog.gameObject.SetActive(false);
@@ -193,7 +193,7 @@ public class GameMessageHandler : MonoBehaviour {
 	
 	IEnumerator ShowNextMessageEnumerator() {
 		
-		if(isEnabled)
+		if(!isEnabled)
 			yield break;
 
 		// The text is taken before the waits, at the index current when the coroutine starts.

@@ -94,15 +94,15 @@ public class GameOverDialog : BaseDialog {
 		GetComponent<AudioSource>().clip = sound_clip_failed;
 		GetComponent<AudioSource>().Play();
 		
-		// State 1 is time-up. The banner punches, then shrinks to zero after 2 s, and this branch
-		// does not activate the dialog.
+		// State 1 is time-up. The banner punches, then shrinks to zero after 2 s, and the shrink's
+		// end opens the dialog through timeoncomplete.
 		if(state==1) {
 			
 				timeupObject.SetActive(true);
 				Vector3 oldscale = timeupObject.transform.localScale;
 				timeupObject.transform.eulerAngles =Vector3.zero;
 				iTween.PunchScale(timeupObject,iTween.Hash("x",oldscale.x,"y",oldscale.y,"z",1,"time",1.0f));
-				iTween.ScaleTo(timeupObject,iTween.Hash("x",0,"y",0,"z",1,"time",0.6f,"delay",2,"easetype",iTween.EaseType.easeInBack));
+				iTween.ScaleTo(timeupObject,iTween.Hash("x",0,"y",0,"z",1,"time",0.6f,"delay",2,"easetype",iTween.EaseType.easeInBack,"oncomplete","timeoncomplete","oncompletetarget",gameObject));
 				
 		} else {
 			

@@ -16,12 +16,15 @@ public class UnscaledTimer : MonoBehaviour {
     private double start_paused_seconds = -1, paused_seconds = -1;
     private float timeDelay;
 
+    /// <summary>The clock read everywhere below; Timer overrides it with scaled time.</summary>
+    protected virtual float Now { get { return Time.unscaledTime; } }
+
     public void reset() {
         isStarted = false;
         start_paused_seconds = 0;
         paused_seconds = 0;
         isPaused = false;
-        start = Time.unscaledTime;
+        start = Now;
         startTime = 0;
     }
 
@@ -39,14 +42,14 @@ public class UnscaledTimer : MonoBehaviour {
         reset();
         
         startTime = 0;
-        start = Time.unscaledTime;
+        start = Now;
         isStarted = true;
         isPaused = false;
     }
 
     public void pause()
     {
-        start_paused_seconds = Time.unscaledTime;
+        start_paused_seconds = Now;
         isPaused = true;
     }
 
@@ -54,7 +57,7 @@ public class UnscaledTimer : MonoBehaviour {
     {
         isPaused = false;
         // Pause spans add up, so several pause/resume cycles are all taken out of elapsed time.
-        paused_seconds += (Time.unscaledTime - start_paused_seconds);
+        paused_seconds += (Now - start_paused_seconds);
     }
     
     public void SetTimeDuration(float t)
@@ -66,7 +69,7 @@ public class UnscaledTimer : MonoBehaviour {
         // Moving start forward takes t off the elapsed time; if that puts start in the future the
         // timer is reset and stopped.
         start = start + t;
-        if (start > Time.unscaledTime)
+        if (start > Now)
         {
             reset();
         }
@@ -82,7 +85,7 @@ public class UnscaledTimer : MonoBehaviour {
 
     public int GetElapsedTime() {
         if (!isPaused && isStarted) {
-            seconds = (Time.unscaledTime - start - paused_seconds);
+            seconds = (Now - start - paused_seconds);
             return (int)seconds;
         }
         else {
@@ -93,7 +96,7 @@ public class UnscaledTimer : MonoBehaviour {
     public float GetElapsedSeconds() {
 
         if (!isPaused && isStarted) {
-            seconds = (Time.unscaledTime - start - paused_seconds);
+            seconds = (Now - start - paused_seconds);
             return (float)seconds;
         }
         else {
@@ -104,7 +107,7 @@ public class UnscaledTimer : MonoBehaviour {
     public bool Toggle()
     {
         if (!isPaused && isStarted) {
-            seconds = (Time.unscaledTime - start - paused_seconds);
+            seconds = (Now - start - paused_seconds);
             // Returns true once per timeDelay seconds of running time; startTime marks the last
             // tick, e.g. delay 2 ticks at 2, 4, 6.
             if ((seconds - startTime) >= timeDelay)
