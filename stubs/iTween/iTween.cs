@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening library (outside package): only the members the game calls.
 using System;
 using System.Collections;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -231,7 +232,13 @@ public class iTween : MonoBehaviour
         if (target == null)
             return;
         object value = args[name + "params"];
-        if (value == null)
+        if (!target.activeInHierarchy)
+        {
+            // SendMessage skips inactive objects; a callback still reaches them (GameOverDialog opens itself so).
+            foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
+                behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(behaviour, value == null ? null : new[] { value });
+        }
+        else if (value == null)
             target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
         else
             target.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
