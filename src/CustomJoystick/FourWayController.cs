@@ -29,7 +29,7 @@ public class FourWayController : MonoBehaviour
         for (int index = 1; index < directionalVectors.Length; index++)
         {
             float               substitutionAxisDot = Vector3.Dot(newMoveVector, directionalVectors[index]);
-            if (substitutionAxisDot < perfectAxisDot)
+            if (substitutionAxisDot > perfectAxisDot)
             {
                 perfectAxisVector = directionalVectors[index];
                 perfectAxisDot = substitutionAxisDot;
