@@ -211,7 +211,7 @@ public static class Program
         Engine.Frame();
         if (GameConstants.MISSION_STATUS != GameConstants.MISSION_STATUS_ENUM.Successfull)
             Expect(target.isDestroyed, $"{target.name} killed by the shot");
-        Say("shot", $"{(head ? "headshot" : "body shot")} on {target.name} at {hit.distance:0.0} m: {(target.isDestroyed ? "dead" : "hit")} ({target.deathReason}), "
+        Say("shot", $"{(head ? "headshot" : "body shot")} on {target.name} at {hit.distance:0.0} m: {(target.isDestroyed ? "dead" : "kill-cam")} ({target.deathReason}), "
             + $"Kill_Text {KillText()}, headshot cash {Scenes.GUI.headshotCashValue}, CashReward {Pref("CashReward")}");
         return box;
     }

@@ -194,7 +194,7 @@ public static class Scenes
         DialogButton pause = Button3D("PauseButton", controllers.transform, V(7, 4.5f, 0));
         DialogButton moveLeft = Button3D("MoveLeftButton", controllers.transform, V(-7, -4, 0));
         DialogButton moveRight = Button3D("MoveRightButton", controllers.transform, V(-5, -4, 0));
-        TextMesh killText = Mesh("Kill_Text", hud, V(6, 4, 10));
+        Mesh("Kill_Text", hud, V(6, 4, 10));
         TextMesh clock = Mesh("GamePlayTime", hud, V(0, 4.5f, 10));
         GameObject healthBar = Obj("HealthBar", hud, V(-6, 4.5f, 10), typeof(SpriteRenderer));
         ScopeSprite = Obj("ScopeSprite", hud, V(0, 0, 12), typeof(SpriteRenderer));
@@ -282,6 +282,8 @@ public static class Scenes
         Messages = Player.GetComponent<GameMessageHandler>();
         Messages.Dialog = dialog.transform;
         Messages.Dialog_Text = dialogText;
+        // Levels with no briefing written (9 to 15) have the handler off and start at once.
+        Messages.isEnabled = PlayerPrefs.GetInt("LevelNo", 1) <= Messages.dialogDescriptionArray.Length;
 
         GameObject headshotText = Obj("HeadshotTextObject", null, V(0, 500, 10));
         GUI.text_headshot = Mesh("HeadshotText", headshotText.transform, Vector3.zero, "HEADSHOT!");
@@ -293,7 +295,7 @@ public static class Scenes
 
         // Enemy templates: the soldier an area spawns and the rifle tracer it fires.
         GameObject trail = Inactive(Obj("EnemyBulletTrail", null, typeof(MeshRenderer), typeof(BulletTrailMove)));
-        tracer = Inactive(Obj("EnemyBulletTrailTracer", null, typeof(BulletTrailCaster)));
+        tracer = Obj("EnemyBulletTrailTracer", null, typeof(BulletTrailCaster));
         tracer.GetComponent<BulletTrailCaster>().bullletTrail_prefab = trail;
         tracer.GetComponent<BulletTrailCaster>().EnemyBulletTrailTargetObject = trailTargets;
         tracer.GetComponent<BulletTrailCaster>().speed = 200;
@@ -460,6 +462,8 @@ public static class Scenes
         fire.WeaponObj = new[] { Obj("Weapon", s.transform, V(0.2f, 1.3f, 0.3f)).transform };
         fire.enemyBulletTrailTracer = tracer.transform;
         fire.firingDelay = 2;
+        fire.muzzleFlash = Obj("MuzzleFlash", fire.WeaponObj[0], typeof(MeshRenderer));
+        fire.muzzleLight = Obj("MuzzleLight", fire.WeaponObj[0], typeof(Light));
         return s;
     }
 }
