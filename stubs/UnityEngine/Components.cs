@@ -7,10 +7,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        readonly HashSet<string> triggers = new HashSet<string>();
 
         public float speed = 1f;
-        public bool applyRootMotion;
         /// <summary>Name of the state playing; the host or Play sets it.</summary>
         public string currentState = "";
         public float normalizedTime;
@@ -18,13 +16,10 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
-        /// <summary>True while a trigger is set and not reset (a host's view; Unity has no getter).</summary>
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
+        public void SetTrigger(string name) { }
+        public void ResetTrigger(string name) { }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
@@ -55,7 +50,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
 
         public bool isPlaying { get; private set; }
         /// <summary>Name of the clip last played.</summary>
@@ -69,7 +63,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
-        public bool IsPlaying(string name) => isPlaying && playingClip == name;
         public void Stop() => isPlaying = false;
         public void Stop(string name) { if (playingClip == name) isPlaying = false; }
     }
@@ -132,8 +125,6 @@ namespace UnityEngine
             get { if (!ownsMat) { mat = new Material(mat); ownsMat = true; } return mat; }
             set { mat = value; ownsMat = true; }
         }
-        public Material sharedMaterial { get => mat ??= new Material(); set { mat = value; ownsMat = false; } }
-        public Material[] materials { get => new[] { material }; set => material = value != null && value.Length > 0 ? value[0] : null; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -152,13 +143,10 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        readonly Dictionary<(int, int), Color> pixels = new Dictionary<(int, int), Color>();
-
         public Texture2D() : this(1, 1) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-        public void SetPixel(int x, int y, Color c) => pixels[(x, y)] = c;
-        public Color GetPixel(int x, int y) => pixels.TryGetValue((x, y), out var c) ? c : Color.white;
+        public void SetPixel(int x, int y, Color c) { }
         public void Apply() { }
     }
 
@@ -181,7 +169,6 @@ namespace UnityEngine
     {
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        public Rect pixelInset;
     }
 
     public class ParticleSystem : Component

@@ -60,7 +60,6 @@ namespace UnityEngine
             PlayerPrefs.ResetMemory();
             Gizmos.Calls.Clear();
             Gizmos.color = Color.white;
-            Physics.ignoredLayers.Clear();
         }
 
         /// <summary>Advances time by seconds (scaled by Time.timeScale) and runs one frame.

@@ -40,32 +40,23 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => Held(keys, key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => Held(keys, (KeyCode)((int)KeyCode.Mouse0 + button));
         public static bool GetMouseButtonDown(int button) => down.Contains((KeyCode)((int)KeyCode.Mouse0 + button));
         public static bool GetMouseButtonUp(int button) => up.Contains((KeyCode)((int)KeyCode.Mouse0 + button));
-        public static bool GetButton(string name) => Held(buttons, name);
         public static bool GetButtonDown(string name) => down.Contains(name);
-        public static bool GetButtonUp(string name) => up.Contains(name);
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
-        public static bool anyKey => keys.ContainsValue(true) || buttons.ContainsValue(true);
-        public static bool anyKeyDown => down.Count > 0;
 
         public static Vector3 mousePosition => mousePos;
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
         public static Touch[] touches => (Touch[])touchList.Clone();
-        public static bool multiTouchEnabled { get; set; } = true;
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 

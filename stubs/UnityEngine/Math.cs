@@ -302,8 +302,6 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
     }
 
     public static class Random
@@ -327,9 +325,6 @@ namespace UnityEngine
         public static Color white => new Color(1, 1, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);
         public static Color red => new Color(1, 0, 0, 1);
-        public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
-        public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
         public static Color clear => new Color(0, 0, 0, 0);
 
         public static Color Lerp(Color x, Color y, float t)

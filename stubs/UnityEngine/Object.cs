@@ -239,8 +239,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour && go != null && !destroyed) Engine.Refresh(go);
             }
         }
-
-        public bool isActiveAndEnabled => enabledField && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -263,7 +261,6 @@ namespace UnityEngine
             foreach (var c in Engine.coroutines.ToArray())
                 if (c.owner == this && ReferenceEquals(c.routine, routine)) Engine.StopRoutine(c);
         }
-        public void StopAllCoroutines() => Engine.StopAllRoutines(this);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

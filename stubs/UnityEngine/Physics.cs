@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector3 origin { get; set; }
         public Vector3 direction { get => dir; set => dir = value.normalized; }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
         public override string ToString() => $"Origin: {origin}, Dir: {dir}";
     }
 
@@ -29,15 +28,8 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        internal static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
-        }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) =>
-            ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 
         public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, Mathf.Infinity);
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isEditor => false;
         public static string identifier => "com.game.sniper";
 
         public static void Quit() => Engine.QuitRequested = true;
@@ -39,7 +38,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Engine.Log.WriteLine(message ?? "Null");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Engine.Log.WriteLine("Warning: " + (message ?? "Null"));
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Engine.Log.WriteLine("Error: " + (message ?? "Null"));
@@ -70,7 +68,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     }
 }
