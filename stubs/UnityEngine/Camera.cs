@@ -1,13 +1,11 @@
-// Stand-in for Unity's UnityEngine.Camera: a pinhole (or orthographic box) looking down the transform's forward.
+// Stand-in for Unity's UnityEngine.Camera: a pinhole looking down the transform's forward.
 using System;
 
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f;
 
         /// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
         public static Camera main
@@ -24,7 +22,7 @@ namespace UnityEngine
 
         public float aspect => (float)Screen.width / Screen.height;
 
-        float HalfHeight => orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float HalfHeight => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
         /// <summary>Camera-space point at depth 1 (perspective) for a viewport point.</summary>
         Vector3 ViewToCamera(Vector3 v) =>
@@ -34,8 +32,6 @@ namespace UnityEngine
         {
             Vector3 c = ViewToCamera(v);
             Transform t = transform;
-            if (orthographic)
-                return new Ray(t.position + t.rotation * new Vector3(c.x, c.y, nearClipPlane), t.forward);
             Vector3 dir = t.rotation * c;
             return new Ray(t.position + dir * nearClipPlane, dir);
         }
@@ -46,8 +42,6 @@ namespace UnityEngine
         {
             Vector3 l = Quaternion.Inverse(transform.rotation) * (world - transform.position);
             float h = HalfHeight;
-            if (orthographic)
-                return new Vector3((l.x / (h * aspect) + 1) / 2, (l.y / h + 1) / 2, l.z);
             float z = l.z != 0 ? l.z : 1e-6f;
             return new Vector3((l.x / (z * h * aspect) + 1) / 2, (l.y / (z * h) + 1) / 2, l.z);
         }

@@ -16,8 +16,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetTrigger(string name) { }
         public void ResetTrigger(string name) { }
 
@@ -43,7 +41,6 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public AnimationClip() { }
         public AnimationClip(string name) { this.name = name; }
     }
 
@@ -64,7 +61,6 @@ namespace UnityEngine
         }
         public void CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
         public void Stop() => isPlaying = false;
-        public void Stop(string name) { if (playingClip == name) isPlaying = false; }
     }
 
     public class AudioClip : Object { }
@@ -74,37 +70,32 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken;
 
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, maxDistance = 500f;
-        public bool loop, mute, playOnAwake = true;
+        public float volume = 1f, maxDistance = 500f;
+        public bool loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
-        /// <summary>Clip of the last PlayOneShot.</summary>
-        public AudioClip lastOneShot { get; private set; }
 
         public void Play() => isPlaying = true;
         public void PlayDelayed(float delay) => isPlaying = true;
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
-        public void PlayOneShot(AudioClip c, float volumeScale) => lastOneShot = c;
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
     }
 
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
+        public float intensity = 1f;
         public Color color = Color.white;
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color> { ["_Color"] = Color.white };
-        public Texture mainTexture;
 
-        public Material() { }
         public Material(Material source)
         {
             if (source == null) return;
             name = source.name;
-            mainTexture = source.mainTexture;
             colors = new Dictionary<string, Color>(source.colors);
         }
 
@@ -143,7 +134,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() : this(1, 1) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
         public void SetPixel(int x, int y, Color c) { }

@@ -316,7 +316,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale
         {
@@ -338,7 +337,6 @@ namespace UnityEngine
             timeD = unscaledD = levelStart = 0;
             scale = 1f;
             deltaTime = unscaledDeltaTime = 0;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             objName = name;
@@ -47,8 +45,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (type == typeof(Transform)) return tr;
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
@@ -88,14 +85,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             var all = GetComponentsInChildren<T>(includeInactive);
@@ -107,16 +96,6 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var g in Subtree(includeInactive)) list.AddRange(g.GetComponents<T>());
             return list.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parentT)
-            {
-                var c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
 
         /// <summary>This object and its descendants, depth-first, self first.</summary>

@@ -49,14 +49,12 @@ namespace UnityEngine
         public static Vector3 mousePosition => mousePos;
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static Touch[] touches => (Touch[])touchList.Clone();
     }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }
 

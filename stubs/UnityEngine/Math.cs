@@ -27,14 +27,9 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
         public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
         public override int GetHashCode() => HashCode.Combine(x, y);
@@ -46,7 +41,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -79,8 +73,6 @@ namespace UnityEngine
             Vector3 d = b - a; float m = d.magnitude;
             return m <= maxDelta || m == 0 ? b : a + d / m * maxDelta;
         }
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime)
-            => SmoothDamp(current, target, ref velocity, smoothTime, Mathf.Infinity, Time.deltaTime);
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             float vx = velocity.x, vy = velocity.y, vz = velocity.z;
@@ -98,8 +90,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
@@ -251,8 +241,6 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(Dot(a, b)) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
         public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
         public override int GetHashCode() => HashCode.Combine(x, y, z, w);
         public override string ToString() => $"({x:F5}, {y:F5}, {z:F5}, {w:F5})";
@@ -272,9 +260,6 @@ namespace UnityEngine
         public static float InverseLerp(float a, float b, float v) => a == b ? 0 : Clamp01((v - a) / (b - a));
         public static float MoveTowards(float cur, float target, float maxDelta) =>
             Math.Abs(target - cur) <= maxDelta ? target : cur + Math.Sign(target - cur) * maxDelta;
-        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime)
-            => SmoothDamp(current, target, ref velocity, smoothTime, Infinity, Time.deltaTime);
         public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             smoothTime = Math.Max(0.0001f, smoothTime);
@@ -293,14 +278,7 @@ namespace UnityEngine
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Max(int a, int b) => Math.Max(a, b);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     }
 
@@ -320,12 +298,10 @@ namespace UnityEngine
         public float r, g, b, a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
         public static Color white => new Color(1, 1, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);
         public static Color red => new Color(1, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static Color Lerp(Color x, Color y, float t)
         {
@@ -352,7 +328,6 @@ namespace UnityEngine
         public float yMax => y + height;
 
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        public bool Contains(Vector3 p) => Contains(new Vector2(p.x, p.y));
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
     }
 }

@@ -35,14 +35,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, default, default);
-        public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
 
         /// <summary>Destroys at the end of the frame, or once Time.time passes the delay.</summary>
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -216,13 +208,11 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.CompareTag(t);
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             go.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
     }
 
     public class Behaviour : Component
@@ -273,9 +263,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
@@ -31,14 +30,9 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, Mathf.Infinity);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, Mathf.Infinity);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
-            Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity) => Raycast(ray.origin, ray.direction, out _, maxDistance);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers)
         {
@@ -75,7 +69,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
     }
 
     public class BoxCollider : Collider
@@ -116,7 +109,7 @@ namespace UnityEngine
 
     public class WheelCollider : Collider
     {
-        public float rpm, steerAngle, radius = 0.5f, suspensionDistance = 0.3f, brakeTorque, motorTorque;
+        public float rpm, steerAngle, radius = 0.5f, suspensionDistance = 0.3f, brakeTorque;
     }
 
     public class Collider2D : Behaviour
@@ -128,11 +121,7 @@ namespace UnityEngine
     {
         public Collider collider;
 
-        public Collision() { }
-        public Collision(Collider collider) { this.collider = collider; }
-
         public GameObject gameObject => collider != null ? collider.gameObject : null;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 }

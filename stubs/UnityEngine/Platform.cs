@@ -37,19 +37,14 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Log.WriteLine(message ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Engine.Log.WriteLine("Warning: " + (message ?? "Null"));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Engine.Log.WriteLine("Error: " + (message ?? "Null"));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Engine.Log.WriteLine("Exception: " + e);
     }
 
     public static class Resources
     {
         /// <summary>The file Resources/path.* beside the program, as an object of the asked type; else null.</summary>
-        public static Object Load(string path) => Load(path, null);
-
         public static Object Load(string path, Type type)
         {
             string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
@@ -58,9 +53,6 @@ namespace UnityEngine
             foreach (var file in Directory.GetFiles(dir, stem + ".*"))
             {
                 if (Path.GetFileNameWithoutExtension(file) != stem) continue;
-                string ext = Path.GetExtension(file).ToLowerInvariant();
-                if (type == null)
-                    type = ext == ".wav" || ext == ".mp3" || ext == ".ogg" ? typeof(AudioClip) : ext == ".png" || ext == ".jpg" ? typeof(Texture2D) : null;
                 if (type == null || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract || typeof(Component).IsAssignableFrom(type)) return null;
                 var o = (Object)Activator.CreateInstance(type, true);
                 o.name = stem;

@@ -55,7 +55,6 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
     }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.Transform (hierarchy and pose, no rendering).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp;
         internal Quaternion lr = Quaternion.identity;
@@ -43,7 +42,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -119,14 +117,8 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
