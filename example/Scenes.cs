@@ -338,7 +338,7 @@ public static class Scenes
             Inactive(Obj("Muzzle", gun.transform, typeof(ParticleSystem)));
         foreach (GameObject swat in Swats)
             swat.GetComponent<splineMove>().enabled = false;
-        ThirdPersonNTeam = Obj("ThirdPersonNTeam", null, typeof(MoveTeamToSpots));
+        ThirdPersonNTeam = Obj("ThirdPersonNTeam", null, typeof(MoveTeamToSpots), typeof(UnityStandardAssets.Cameras.FreeLookCam));
         Obj("SwatLead", ThirdPersonNTeam.transform, typeof(Animator), typeof(BoxCollider));
         Obj("Main Camera", ThirdPersonNTeam.transform, V(0, 3, -6), typeof(Camera));
         MoveTeamToSpots team = ThirdPersonNTeam.GetComponent<MoveTeamToSpots>();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using SWS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,12 +11,6 @@ using UnityStandardAssets.Copy._2D;
 using Xunit;
 using static Animal.AnimalStateEnumerator;
 using static Scenes;
-
-public class PivotRig : PivotBasedCameraRig
-{
-    public Transform Cam => m_Cam;
-    public Transform Pivot => m_Pivot;
-}
 
 public class WorldTests : GameTest
 {
@@ -366,18 +361,25 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void TheStickMovesOnItsNearestAxisTheIndicatorFollowsAndTheRigHoldsTheCamera()
+    public void TheThirdPersonRigFindsItsCameraAndPivot()
     {
-        var (mover, arrow, rig) = Built(() =>
+        Load(1);
+        var rig = ThirdPersonNTeam.GetComponent<FreeLookCam>();
+        Func<string, Transform> field = name => (Transform)typeof(PivotBasedCameraRig).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rig);
+        Assert.Equal((ThirdPersonNTeam.transform.Find("Main Camera"), ThirdPersonNTeam.transform), (field("m_Cam"), field("m_Pivot")));
+    }
+
+    [Fact]
+    public void TheStickMovesOnItsNearestAxisAndTheIndicatorFollows()
+    {
+        var (mover, arrow) = Built(() =>
         {
-            var rig = Make<PivotRig>("CameraRig");
-            Make<Camera>("Main Camera", Obj("Pivot", rig.transform).transform).tag = "MainCamera";
+            Make<Camera>("Main Camera").tag = "MainCamera";
             var mover = Obj("Mover", null, typeof(CustomJoystick.FourWayController));
             var arrow = Make<IndicateTarget>("Arrow");
             arrow.target = mover;
-            return (mover.transform, arrow.transform, rig);
+            return (mover.transform, arrow.transform);
         });
-        Assert.Equal((Camera.main.transform, rig.transform.GetChild(0)), (rig.Cam, rig.Pivot));
         Engine.SetAxis("Horizontal", 0.8f);
         Engine.SetAxis("Vertical", 0.3f);
         Engine.Run(1);
