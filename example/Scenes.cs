@@ -394,7 +394,9 @@ public static class Scenes
         Transform canvas = Obj("GamePlayCanvas", null).transform;
         MyGameLevelManager m = LevelManager;
         clockManager.timer = Txt("LevelTimer", canvas);
-        Btn("PauseButton", canvas);
+        PauseHandler pauseHandler = Obj("PauseHandler", canvas, typeof(PauseHandler)).GetComponent<PauseHandler>();
+        pauseHandler.pause_Button = Btn("PauseButton", canvas);
+        pauseHandler.ui_Elements = new[] { clockManager.timer.gameObject };
         m.dialog_LetUsKnow = Dialog("Dialog_LetUsKnow", canvas, "LikeIt", "Dismiss");
         m.dialog_Pause = Dialog("Dialog_Pause", canvas, "Resume", "Restart", "MainMenu");
         m.dialog_LevelComplete = Dialog("Dialog_LevelComplete", canvas, "Next", "Restart", "MainMenu");

@@ -371,14 +371,9 @@ public class LevelFlowTests : GameTest
     public void LevelButtonsPauseResumeRestartLeaveGoOnShowTheObjectiveAndRate()
     {
         PlayerPrefs.SetInt("CashReward", 45);
-        GameObject hint = null;
-        Button pause = null;
-        Level(1, () =>
-        {
-            PauseHandler handler = Obj("PauseHandler", null, typeof(PauseHandler)).GetComponent<PauseHandler>();
-            handler.pause_Button = pause = GameObject.Find("GamePlayCanvas/PauseButton").GetComponent<Button>();
-            handler.ui_Elements = new[] { hint = Obj("Hint", null) };
-        });
+        Level(1);
+        PauseHandler handler = GameObject.Find("GamePlayCanvas/PauseHandler").GetComponent<PauseHandler>();
+        (Button pause, GameObject hint) = (handler.pause_Button, handler.ui_Elements[0]);
         pause.interactable = false;
         Frame();
         Assert.False(On(hint));
