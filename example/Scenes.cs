@@ -110,6 +110,15 @@ public static class Scenes
         return go.GetComponent<DialogButton>();
     }
 
+    /// <summary>A path (SWS.PathManager) through the given waypoints.</summary>
+    static PathManager Path(string name, Transform parent, params Vector3[] waypoints)
+    {
+        PathManager path = Obj(name, parent, typeof(PathManager)).GetComponent<PathManager>();
+        for (int i = 0; i < waypoints.Length; i++)
+            Obj("Waypoint" + (i + 1), path.transform, waypoints[i]);
+        return path;
+    }
+
     static AudioSource Sound(string name, Transform parent) => Obj(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
 
     // ---------------------------------------------------------------- Menu
@@ -289,7 +298,13 @@ public static class Scenes
         GUI.text_headshot = Mesh("HeadshotText", headshotText.transform, Vector3.zero, "HEADSHOT!");
         Inactive(GUI.text_headshot.gameObject);
         Obj("!FleshSlowImpact", null, V(0, -100, 0), typeof(ParticleSystem));
-        Obj("ChopperPlayerPosition", null, V(0, 30, 0));
+        // The chopper that levels 7 and 8 board: the player is parented to its seat, and it flies PlayerHeliWaypoints1.
+        Chopper chopper = Obj("Chopper", null, V(0, 30, -10), typeof(AudioSource), typeof(splineMove), typeof(Chopper)).GetComponent<Chopper>();
+        chopper.MainRotor = Obj("MainRotor", chopper.transform, V(0, 2, 0)).transform;
+        chopper.RearRotor = Obj("RearRotor", chopper.transform, V(0, 1, -6)).transform;
+        chopper.GetComponent<splineMove>().enabled = false;
+        Obj("ChopperPlayerPosition", chopper.transform);
+        Path("PlayerHeliWaypoints1", null, V(0, 30, -10), V(0, 30, 30));
         Crosshair = Obj("Crosshair(Clone)", null, V(0, 500, 10), typeof(SpriteRenderer));
         Obj("LevelDisplayCamera", Obj("LevelDisplay", null, V(0, 60, -20)).transform, typeof(Camera));
 
@@ -311,6 +326,19 @@ public static class Scenes
             int kills = Math.Max(RegionSelectionScript.normalRifleKill[l], RegionSelectionScript.headshotKill[l]);
             Area(level, 0, kills, RegionSelectionScript.explodes[l]);
             Area(level, 1, 2, 0);
+            // The boarding groups (level 7 group 2, level 8 group 0) and the moving ship of levels 8 and 9.
+            if (l == 6 || l == 7)
+            {
+                AnimationObject boarding = Obj("ChopperArrives", level, typeof(Animation), typeof(AnimationObject)).GetComponent<AnimationObject>();
+                boarding.animIndex = l == 6 ? 2 : 0;
+                boarding.ActiveRuntimeObjects = boarding.DeactiveRuntimeObjects = new GameObject[0];
+            }
+            if (l == 7 || l == 8)
+            {
+                splineMove ship = Tagged(Obj("Ship", level, typeof(splineMove)), "Ship").GetComponent<splineMove>();
+                ship.pathContainer = Path("ShipWaypoints", level, V(-30, 0, 80), V(30, 0, 80));
+                ship.onStart = true;
+            }
             Inactive(level.gameObject);
         }
         LevelTimeManager clockManager = Game.GetComponent<LevelTimeManager>();
@@ -322,9 +350,7 @@ public static class Scenes
         Transform leadSpots = Obj("LeadSpots", null).transform, blastSpots = Obj("HolyBlastSpots", null).transform;
         for (int p = 0; p < 45; p++)
         {
-            Transform path = Obj("TeamPath" + (p + 1), teamPaths, typeof(PathManager)).transform;
-            Obj("Waypoint1", path, V(p % 3 * 2 - 2, 0, -15));
-            Obj("Waypoint2", path, V(p % 3 * 2 - 2, 0, -5));
+            Path("TeamPath" + (p + 1), teamPaths, V(p % 3 * 2 - 2, 0, -15), V(p % 3 * 2 - 2, 0, -5));
             Obj("FiringSpot" + (p + 1), firingSpots, V(p % 3 * 2 - 4, 0, -1));
             if (p % 3 == 0)
             {

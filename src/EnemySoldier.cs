@@ -76,9 +76,12 @@ public class EnemySoldier : MonoBehaviour
         health = health_;
     }
 
+    /// <summary>
+    /// True when the damage kills a living soldier; a dead one cannot die again.
+    /// </summary>
     public bool CanDie(float damage)
     {
-        return damage >= health;
+        return !isDestroyed && damage >= health;
     }
 
     public void Hit(float damage)

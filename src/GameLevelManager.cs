@@ -79,7 +79,7 @@ public class GameLevelManager : MonoBehaviour
     /// </summary>
     public void EnableNextArea(bool alert)
     {
-        StopAreas();
+        StopCurrentArea();
         if (GameConstants.MISSION_STATUS == GameConstants.MISSION_STATUS_ENUM.Running)
         {
             OpenArea(currentAreaIndex + 1, alert);
@@ -103,9 +103,21 @@ public class GameLevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the current area. One opened this frame has not started yet, so it is closed again.
+    /// Stops the level's areas once the mission is over. While it runs (a later message group
+    /// closed), the area EnableNextArea opened goes on spawning and counting its dead.
     /// </summary>
     public void StopAreas()
+    {
+        if (GameConstants.MISSION_STATUS != GameConstants.MISSION_STATUS_ENUM.Running)
+        {
+            StopCurrentArea();
+        }
+    }
+
+    /// <summary>
+    /// Stops the current area. One opened this frame has not started yet, so it is closed again.
+    /// </summary>
+    void StopCurrentArea()
     {
         Area area = GetArea(currentAreaIndex);
         if (area == null || !area.gameObject.activeInHierarchy || area.isStopped())

@@ -33,6 +33,18 @@ public class GamePlayGUI : MonoBehaviour
     }
 
     /// <summary>
+    /// The game over dialog's buttons go to the level manager: home opens the menu, restart reloads
+    /// the level and next loads the next one.
+    /// </summary>
+    void Start()
+    {
+        MyGameLevelManager levelManager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<MyGameLevelManager>();
+        gameoverDialog.HomeButton.TouchDown_Click_Event += sender => levelManager.MainMenuButtonClicked(gameoverDialog.name);
+        gameoverDialog.RestartButton.TouchDown_Click_Event += sender => levelManager.RestartButtonClicked(gameoverDialog.name);
+        gameoverDialog.NextButton.TouchDown_Click_Event += sender => levelManager.NextButtonClicked();
+    }
+
+    /// <summary>
     /// Shows or hides the on-screen controls. GamePlay runs the clock only while the pause button
     /// shows.
     /// </summary>

@@ -109,12 +109,18 @@ public class CombatTests : GameTest, IDisposable
         Transform area = Area(0).transform;
         GameObject barrel = area.Find("Barrel1").gameObject, blast = area.Find("Barrel2").gameObject;
         blast.tag = "BlastEnemy";
+        EnemySoldier[] e = Soldiers();
+        Scenes.Weapon.damage = 50;
         Shoot(barrel.transform);
         Assert.False(barrel.activeSelf);
+        Shoot(e[2], head: true);
+        Shoot(e[0]);
+        Shoot(e[1]);
         Shoot(blast.transform);
         Assert.False(blast.activeSelf);
-        Assert.All(Soldiers(), s => Assert.True(s.isDestroyed));
-        Assert.Equal(2, Scenes.GamePlay.totalKillCount);
+        // The blast kills the two wounded soldiers; the body already down does not count again.
+        Assert.True(e[0].isDestroyed && e[1].isDestroyed && !e[3].isDestroyed);
+        Assert.Equal(4, Scenes.GamePlay.totalKillCount);
     }
 
     [Fact]
@@ -180,6 +186,28 @@ public class CombatTests : GameTest, IDisposable
         Assert.True(Scenes.GameOver.SuccessBg.activeSelf);
     }
 
+    // C1 (the ship levels; level 8's briefing boards the chopper)
+    [Fact]
+    public void OnTheShipLevelsTheFinalKillStopsTheShipForTheSlowMotionBullet()
+    {
+        foreach (int level in new[] { 8, 9 })
+        {
+            Begin(level);
+            Assert.Equal(level == 8 ? "ChopperPlayerPosition" : "FPS Player Main", Scenes.Player.transform.parent.name);
+            Transform ship = GameObject.FindGameObjectWithTag("Ship").transform;
+            foreach (ExplodableObject barrel in Area(0).GetComponentsInChildren<ExplodableObject>())
+                Shoot(barrel);
+            Vector3 sailing = ship.position;
+            foreach (EnemySoldier soldier in Soldiers())
+                Shoot(soldier);
+            Assert.NotEqual(sailing, ship.position);
+            Assert.True(GameObject.Find("Bullet(Clone)") && Time.timeScale == 0.05f);
+            Vector3 stopped = ship.position;
+            Engine.Run(1);
+            Assert.Equal(stopped, ship.position);
+        }
+    }
+
     // C3
     [Fact]
     public void AnAreaSpawnsOnItsTimerRemovesTheDeadAndOpensTheNextArea()
@@ -238,6 +266,9 @@ public class CombatTests : GameTest, IDisposable
         Assert.All(e, s => Assert.True(s.gameObject.activeSelf));
         area.Alert();
         Assert.All(e, s => Assert.True(s.isAlerted));
+        Scenes.Levels.StopAreas();
+        Assert.False(area.isStopped());
+        GameConstants.MISSION_STATUS = GameConstants.MISSION_STATUS_ENUM.Failed;
         Scenes.Levels.StopAreas();
         Assert.True(area.isStopped());
         Engine.Run(7);

@@ -21,7 +21,7 @@ public class LevelFlowTests : GameTest
     static string Stat(GameObject dialog, int i) => dialog.transform.GetChild(2).GetChild(i).GetComponent<Text>().text;
     static bool Firing(int swat) => Swats[swat].GetComponent<Animator>().GetBool("StartFiring");
     static GameObject Muzzle(int swat) => Swats[swat].transform.GetChild(0).GetChild(0).gameObject;
-    static EnemySoldier[] Enemies() => Game.transform.GetChild(GC.LEVEL_NO - 1).GetChild(0).GetComponentsInChildren<EnemySoldier>(true);
+    static EnemySoldier[] Enemies(int area = 0) => Game.transform.GetChild(GC.LEVEL_NO - 1).GetChild(area).GetComponentsInChildren<EnemySoldier>(true);
     void Clean() => Assert.DoesNotContain("Exception", Log.ToString());
 
     /// <summary>Level n as the menu loads it; build adds objects.</summary>
@@ -55,14 +55,20 @@ public class LevelFlowTests : GameTest
         Frame();
     }
 
-    /// <summary>A click on the briefing through the HUD camera.</summary>
-    static void ClickDialog()
+    /// <summary>A click on a HUD button through the HUD camera.</summary>
+    static void Press(Component button)
     {
-        MousePosition = HudCamera.GetComponent<Camera>().WorldToScreenPoint(Messages.Dialog.GetChild(0).position);
+        MousePosition = HudCamera.GetComponent<Camera>().WorldToScreenPoint(button.transform.position);
         SetMouseButton(0, true);
         Frame();
         SetMouseButton(0, false);
         Frame();
+    }
+
+    /// <summary>A click on the briefing.</summary>
+    static void ClickDialog()
+    {
+        Press(Messages.Dialog.GetChild(0));
         Run(0.5f);
     }
 
@@ -158,19 +164,7 @@ public class LevelFlowTests : GameTest
     [Fact]
     public void BriefingBeginsTheMissionAndLaterGroupsPauseThePlayAndBoardTheChopper()
     {
-        GameObject chopper = null;
-        Level(7, () =>
-        {
-            chopper = Obj("Chopper", null, typeof(splineMove));
-            chopper.GetComponent<splineMove>().enabled = false;
-            GameObject.Find("ChopperPlayerPosition").transform.SetParent(chopper.transform);
-            Transform path = Obj("PlayerHeliWaypoints1", null, typeof(PathManager)).transform;
-            Obj("Waypoint1", path, new Vector3(0, 0, 10));
-            Obj("Waypoint2", path, new Vector3(0, 0, 100));
-            AnimationObject boarding = Obj("ChopperArrives", null, typeof(Animation), typeof(AnimationObject)).GetComponent<AnimationObject>();
-            boarding.animIndex = 2;
-            boarding.ActiveRuntimeObjects = boarding.DeactiveRuntimeObjects = new GameObject[0];
-        });
+        Level(7);
         ToFirstPerson();
         string[][] pages = Messages.dialogDescriptionArray[6];
         Assert.Equal(pages[0][0], Messages.Dialog_Text.text);
@@ -185,7 +179,10 @@ public class LevelFlowTests : GameTest
         Assert.True(GC.isGameStarted && !On(Scenes.Begin.gameObject) && On(GUI.Controllers));
         Assert.Equal(R.missionObjectives[6], Scenes.Begin.objective.text);
 
-        Assert.True(Messages.ShowNextMessage());
+        // Area1's last soldier opens Area2 and group 1, which pauses the play.
+        EnemySoldier[] area1 = Enemies();
+        for (int i = 0; i < area1.Length; i++)
+            Shoot(area1[i], i < 4);
         Run(0.5f);
         Assert.True(GC.isGamePaused);
         Run(1f);
@@ -197,7 +194,9 @@ public class LevelFlowTests : GameTest
         Run(1.1f);
         Assert.True(!GC.isGamePaused && On(GUI.pauseButton.gameObject));
 
-        Assert.True(Messages.ShowNextMessage());
+        // Area2 goes on after group 1: its fallen soldiers bring group 2, whose close boards the chopper.
+        foreach (EnemySoldier soldier in Enemies(1))
+            Shoot(soldier, true);
         Run(2.7f);
         Assert.Equal(pages[2][0], Messages.Dialog_Text.text);
         ClickDialog();
@@ -205,7 +204,7 @@ public class LevelFlowTests : GameTest
         Assert.Same(GameObject.Find("ChopperPlayerPosition").transform, player.parent);
         Assert.True(player.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(-360, GameObject.FindGameObjectWithTag("FPSCamera").GetComponent<SmoothMouseLook>().constraint[0].minX);
-        splineMove flight = chopper.GetComponent<splineMove>();
+        splineMove flight = GameObject.Find("Chopper").GetComponent<splineMove>();
         Assert.True(flight.enabled && flight.pathContainer.name == "PlayerHeliWaypoints1");
         float z = player.position.z;
         Run(1f);
@@ -418,6 +417,24 @@ public class LevelFlowTests : GameTest
         Frame();
         Assert.Equal("Menu", SceneName);
         Assert.Equal(new[] { 2, 1, 2, 2 }, new[] { Pref("LevelNo"), Pref("LastLevelPlayed"), Pref("LoadLevel"), GC.LEVEL_NO });
+        Clean();
+    }
+
+    [Fact]
+    public void TheGameOverDialogsButtonsRestartTheLevelAndGoHome()
+    {
+        // Level 11: the third soldier that walks out fails the mission, and only GamePlay sees it.
+        Play(11);
+        RunUntil(() => On(GameOver.gameObject), 120);
+        Assert.True(On(GameOver.FailedBg) && !Open && Time.timeScale == 0);
+        MyGameLevelManager old = M;
+        Press(GameOver.RestartButton);
+        Assert.True(M != old && SceneName == "GamePlay" && GC.LEVEL_NO == 11);
+        Frame();
+        Scenes.GamePlay.StartCoroutine(Scenes.GamePlay.MissionFailed(0));
+        Frame();
+        Press(GameOver.HomeButton);
+        Assert.True(SceneName == "Menu" && Pref("LoadLevel") == -1);
         Clean();
     }
 

@@ -258,8 +258,7 @@ public class WorldTests : GameTest
     public void TheChopperSpinsAndItsSoundFollowsTheControls()
     {
         Load(1);
-        var chopper = Built(() => Make<Chopper>("Chopper", null, typeof(AudioSource)));
-        chopper.MainRotor = Obj("MainRotor", chopper.transform).transform;
+        var chopper = GameObject.Find("Chopper").GetComponent<Chopper>();
         var sound = chopper.GetComponent<AudioSource>();
         sound.volume = 0.5f;
         Engine.Frame();
