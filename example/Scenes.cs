@@ -470,7 +470,7 @@ public static class Scenes
             Tagged(Obj("Barrel" + (i + 1), a.transform, V(-12 + i * 24, 0.5f, z), typeof(BoxCollider), typeof(ExplodableObject)), "Explode");
         area.prefab_soldier = soldierPrefab.transform;
         area.MaxSoldierPerArea = soldiers;
-        area.totalEnemyKillLimit = soldiers - 1;
+        area.totalEnemyKillLimit = soldiers;
         area.EnemySoldierCreationStartTimeDelay = 10;
         area.MinEnemyCreationTimeDelay = 8;
         area.MaxEnemyCreationTimeDelay = 12;

@@ -36,6 +36,7 @@ public class AIWheelScriptCSharp : MonoBehaviour
         {
 
             Vector3 pos = hit.point + myWheelCollider.transform.up * (myWheelCollider.radius);
+            transform.position = pos;
         }
     }
 }

@@ -55,7 +55,7 @@ public class Achievements
                 }
             }
         }
-        else if (normalkills >= 1)
+        else if (normalkills == 1)
         {
             Debug.Log("*** Achievement ***  kill_first_soldier Unlocked");
             GameConstants.GOLD_BAR_REWARD_COUNT = 1;

@@ -57,7 +57,7 @@ public class Animal : MonoBehaviour
     void Start()
     {
         stateIndex = 0;
-        // Kept for the resume log in StopEating, since Eat clears the spline path.
+        // Kept so StopEating can put back the spline path that Eat clears.
         oldPath = transform.GetComponent<SWS.splineMove>().pathContainer;
 
         // State 0 plays after 0.3 s. stateIndex is 0 here, so its speed and time lookups match.
@@ -127,6 +127,7 @@ public class Animal : MonoBehaviour
         isStoppedToggleAnimations = false;
 
         Debug.Log("Resumed " + oldPath.name);
+        transform.GetComponent<SWS.splineMove>().SetPath(oldPath);
         StartCoroutine(ToggleNextState(1f));
     }
 
@@ -148,8 +149,9 @@ public class Animal : MonoBehaviour
             Debug.Log("Hitting Terrain ");
         }
 
-        // Full 3D distance is used, so the height offset counts against foodEatDistance.
-        if (Vector3.Distance(transform.position, targetToEat_.transform.position) <= foodEatDistance)
+        // Measured on the ground plane, so the height above the terrain does not count against
+        // foodEatDistance.
+        if (Vector3.Distance(new Vector3(transform.position.x, targetToEat_.transform.position.y, transform.position.z), targetToEat_.transform.position) <= foodEatDistance)
         {
             Debug.Log("StopTween " + targetToEat_.name);
             iTween.Stop(transform.gameObject);

@@ -311,9 +311,9 @@ public class Area : MonoBehaviour
                 totalSoldiers.Remove(activeSoldier);
                 // The body stays for 5 s before removal.
                 Destroy(activeSoldier, 5);
-                // Each death lowers the limit, and a death finding it at 0 enables the next area.
-                // A limit of 2 enables it on the third death.
-                if (totalEnemyKillLimit >= 1)
+                // Each death lowers the limit, and a death finding it at 1 or less enables the next
+                // area. A limit of 2 enables it on the second death.
+                if (totalEnemyKillLimit > 1)
                 {
                     totalEnemyKillLimit -= 1;
                 }

@@ -38,11 +38,12 @@ public class BreakingSectorCSharp : MonoBehaviour
         }
     }
     /// <summary>
-    /// There is no tag check here, so every collider that leaves must have AICarScriptCSharp on its
-    /// root.
+    /// Only a collider tagged ai, whose root has AICarScriptCSharp, releases the brakes.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
+        if (other.tag != "ai")
+            return;
         //setting back the values.
         other.transform.root.GetComponent<AICarScriptCSharp>().isBraking = false;
         other.transform.root.GetComponent<AICarScriptCSharp>().wheelRR.brakeTorque = 0;

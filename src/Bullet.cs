@@ -232,8 +232,8 @@ public class Bullet : MonoBehaviour {
             // Parenting to the hit collider makes the blood follow the falling body.
             blood.transform.parent = hit.collider.transform;
         }
-        //  Destroy the third child after a delay
-        Destroy(transform.GetChild(2).gameObject, 3); 
+        //  Destroy the third child after a delay; it is child 1 once the camera has been detached
+        Destroy(transform.GetChild(cam.transform.parent == transform ? 2 : 1).gameObject, 3); 
         
         // Destroy all child mesh objects in the hierarchy
         MeshRenderer[] meshRenderers = gameObject.GetComponentsInChildren<MeshRenderer>();
@@ -267,7 +267,7 @@ public class Bullet : MonoBehaviour {
 
                 Debug.Log("Headshot text shown from Bullet.cs");
                 iTween.ScaleTo(textPrefeb, iTween.Hash("scale", prefeb.transform.localScale * 0.8f, "time", 0.2f, "easetype", iTween.EaseType.easeInExpo));
-                iTween.PunchRotation(textPrefeb, iTween.Hash("z", 10, "time", 1, "easytype", iTween.EaseType.easeInExpo));
+                iTween.PunchRotation(textPrefeb, iTween.Hash("z", 10, "time", 1, "easetype", iTween.EaseType.easeInExpo));
                 iTween.MoveTo(textPrefeb, iTween.Hash("y", 8f,"islocal", true, "delay", 0.3f ,"time", 2));
                 iTween.FadeTo(textPrefeb, iTween.Hash("amount", 0, "delay",2f,"time", 1));
             }

@@ -178,7 +178,8 @@ public class EnemyFireManager : MonoBehaviour
 			isStartedFiring = true;
 			if(isStartedFiring)
 			{
-				// Counted up when a burst opens and down when its clip empties.
+				// Counted up when a burst opens and down when it ends: its clip empties or a
+				// sniper hits.
 				soldier.GetArea().firingSoldiersCount++;
 				fireTimer.SetTimeDuration(firingDelay);
 			}
@@ -254,6 +255,8 @@ public class EnemyFireManager : MonoBehaviour
 							
 							fireStartTimer.ResetTimer();
 							fireStartTimer.StartTimer();
+							if(isStartedFiring)
+								soldier.GetArea().firingSoldiersCount--;
 							isStartedFiring = false;
 						}
 						

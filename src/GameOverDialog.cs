@@ -27,9 +27,9 @@ public class GameOverDialog : BaseDialog {
 		isEnabled=false;
 	}
 
-	void Start () {
-		// Both clips must sit under a Resources/Sounds folder, or Load returns null and no sound
-		// plays.
+	void Awake () {
+		// Loaded when the dialog is first activated, before the Show methods play them. Both clips
+		// must sit under a Resources/Sounds folder, or Load returns null and no sound plays.
 		sound_clip_success = (AudioClip)Resources.Load("Sounds/Complete",typeof(AudioClip));
 		sound_clip_failed = (AudioClip)Resources.Load("Sounds/Fail",typeof(AudioClip));
 	}
@@ -64,13 +64,12 @@ public class GameOverDialog : BaseDialog {
 	
 	public void ShowLevelSuccess () 
 	{	
-		GetComponent<AudioSource>().clip = sound_clip_success;
-		GetComponent<AudioSource>().Play();
-		
 		FailedBg.SetActive(false);
 		SuccessBg.SetActive(true);
 		
 		transform.gameObject.SetActive(true);
+		GetComponent<AudioSource>().clip = sound_clip_success;
+		GetComponent<AudioSource>().Play();
 		NextButton.gameObject.SetActive(true);
 		RestartButton.ResetButton();
 		FailedBg.SetActive(false);
@@ -91,11 +90,8 @@ public class GameOverDialog : BaseDialog {
 		FailedBg.SetActive(true);
 		SuccessBg.SetActive(false);
 
-		GetComponent<AudioSource>().clip = sound_clip_failed;
-		GetComponent<AudioSource>().Play();
-		
 		// State 1 is time-up. The banner punches, then shrinks to zero after 2 s, and the shrink's
-		// end opens the dialog through timeoncomplete.
+		// end opens the dialog through timeoncomplete. The sound plays once the dialog is active.
 		if(state==1) {
 			
 				timeupObject.SetActive(true);
@@ -107,6 +103,8 @@ public class GameOverDialog : BaseDialog {
 		} else {
 			
 				SetActive(true);	
+				GetComponent<AudioSource>().clip = sound_clip_failed;
+				GetComponent<AudioSource>().Play();
 				// With a time scale of 0, scaled-time tweens and waits stay frozen until something
 				// resets it.
 				Time.timeScale=0;
@@ -122,6 +120,8 @@ public class GameOverDialog : BaseDialog {
 	public void timeoncomplete(){
 	
 		transform.gameObject.SetActive(true);
+		GetComponent<AudioSource>().clip = sound_clip_failed;
+		GetComponent<AudioSource>().Play();
 	
 	}
 

@@ -134,7 +134,7 @@ public class GamePlay : MonoBehaviour {
 		TextMesh thisText = kill_text.GetComponent<TextMesh>();
 		// Shows kills made out of kills needed. When rifle kills are the only goal, it starts at
 		// 0/N.
-		thisText.text = (totalKillsToMake-normalRifleKills) + "/" + totalKillsToMake;
+		thisText.text = (totalKillsToMake-normalRifleKills-normalSniperKills) + "/" + totalKillsToMake;
 
 		BulletSound = GameObject.Find("bulletslowmotion").GetComponent<AudioSource>();
 		BulletMoveSound = GameObject.Find("bulletslowmotionmovement").GetComponent<AudioSource>();
@@ -253,11 +253,11 @@ public class GamePlay : MonoBehaviour {
 			return;
 		seconds = gameTimer.GetElapsedTime();
 
-		// Borrows a minute when the seconds part reaches exactly zero, e.g. mm=1, ss=30: at 30 s
+		// Borrows a minute when the seconds part reaches zero or below, e.g. mm=1, ss=30: at 30 s
 		// elapsed ss becomes 90 and mm 0, so the clock reads 0:60 and then counts down to 0:0 at
 		// 90 s.
 		int pS = ss-seconds;
-		if(pS == 0)
+		if(pS <= 0)
 		{
 			if(mm != 0)
 			{
@@ -381,14 +381,14 @@ public class GamePlay : MonoBehaviour {
 						{
 							--normalRifleKills;
 							TextMesh thiText = kill_text.GetComponent<TextMesh>();
-							thiText.text = (totalKillsToMake - normalRifleKills) + "/" + totalKillsToMake;
+							thiText.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
 						}
 
 						if(normalSniperKills > 0)
 						{
 							normalSniperKills--;
 							TextMesh thiText = kill_text.GetComponent<TextMesh>();
-							thiText.text = (totalKillsToMake - normalRifleKills) + "/" + totalKillsToMake;
+							thiText.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
 						}
 						
 						if(headshotKill > 0 && isHeadShot)
@@ -718,7 +718,7 @@ public class GamePlay : MonoBehaviour {
 		GameConstants.GOLD_BAR_REWARD_COUNT = 0;
 		GameConstants.MISSION_STATUS = GameConstants.MISSION_STATUS_ENUM.Failed;
 		MissionFailedSoundObj.PlayDelayed(2.0f);
-		MissionFailedSoundObj.PlayDelayed(2.5f);
+		MissionFailedSoundObj2.PlayDelayed(2.5f);
 		GameLevelManagerComponent.StopAreas();
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemySoldier");
 		for(int i=0;i<enemies.Length;i++)

@@ -109,8 +109,8 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
             dialog_LevelComplete.transform.GetChild(dialog_LevelComplete.transform.childCount - 1).gameObject.SetActive(true);
         }
 
-        // Level 14 allows six bullets with one reserve in the backup weapon; running out fails the
-        // mission in Update.
+        // Level 14 allows six bullets with one reserve in the backup weapon; running out while
+        // kills remain fails the mission in Update.
         if (currentLevel == 14)
         {
             fps.weaponObj.GetComponent<PlayerWeapons>().weaponOrder[fps.weaponObj.GetComponent<PlayerWeapons>().backupWeapon].GetComponent<WeaponBehavior>().infiniteBullets = false;
@@ -136,7 +136,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
 	{
         
         Debug.Log("Remaining Enemies are :" + fps.GetComponent<GamePlay>().totalKillCount);
-        if (currentLevel == 14 && fps.weaponObj.GetComponent<PlayerWeapons>().weaponOrder[fps.weaponObj.GetComponent<PlayerWeapons>().backupWeapon].GetComponent<WeaponBehavior>().bulletsLeft == 0 && !AnyDialogOpened && !isLevelFail)
+        if (currentLevel == 14 && fps.weaponObj.GetComponent<PlayerWeapons>().weaponOrder[fps.weaponObj.GetComponent<PlayerWeapons>().backupWeapon].GetComponent<WeaponBehavior>().bulletsLeft == 0 && fps.GetComponent<GamePlay>().totalKillCount > 0 && !coroutineCalled && !AnyDialogOpened && !isLevelFail)
         {
             Time.timeScale = 0;
             isLevelFail = true;
@@ -270,7 +270,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
         }
         // The next level unlocks only once per run, only if this level was not the last one that
         // unlocked, and only when it is the highest unlocked; the count never goes above 15.
-        if (!UnlockNextLevels && PlayerPrefs.GetInt("LastLevelPlayed") != currentLevel && currentLevel + 1 >= PlayerPrefs.GetInt("UnlockedLevels"))
+        if (!UnlockNextLevels && PlayerPrefs.GetInt("LastLevelPlayed") != currentLevel && currentLevel >= PlayerPrefs.GetInt("UnlockedLevels"))
         {
             Debug.Log("Last is :" + PlayerPrefs.GetInt("LastLevelPlayed"));
             Debug.Log("Current  is :" + PlayerPrefs.GetInt("LevelNo") + "    " + currentLevel);
@@ -337,11 +337,11 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
     //******************************************************************************************************
     public void StopSplineMovingObjectWhenReachedAtDestination()
     {
-        // Levels 8 and 9 fail on arrival only while enemies remain; level 13 always fails on
-        // arrival.
+        // Levels 8, 9 and 13 fail on arrival only while enemies remain; coroutineCalled keeps a
+        // completed level from failing after its count is set to 100.
         if (currentLevel == 8 || currentLevel == 9)
         {
-            if (fps.GetComponent<GamePlay>().totalKillCount > 0)
+            if (fps.GetComponent<GamePlay>().totalKillCount > 0 && !coroutineCalled)
             {
                 if (currentLevel == 8)
                 {
@@ -353,7 +353,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
                 }
             }
         }
-        if (currentLevel == 13)
+        if (currentLevel == 13 && fps.GetComponent<GamePlay>().totalKillCount > 0 && !coroutineCalled)
         {
             ShowLevelFailDialog("MISSION FAIL!! TRUCK CARRYING DRUGS ARRIVED AT DESTINATION SAFELY!");
         }

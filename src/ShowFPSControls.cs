@@ -59,6 +59,9 @@ public class ShowFPSControls : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		Debug.Log ("Trigger me aa rha h");
+		// The first entry hides the joystick, so a later one during the 2 s wait starts nothing.
+		if (!joystick.GetComponent<Image>().enabled)
+			return;
 		// Hides the on-screen joystick and disables its input before the first-person controls
 		// take over.
 		joystick.GetComponent<Image>().enabled = false;

@@ -59,7 +59,7 @@ public class StateBehaviorCivilian : MonoBehaviour
         }
 
         yield return new WaitForSeconds(currentState.time);
-        currentStateIndex++;
+        currentStateIndex = (currentStateIndex + 1) % states.Length;
         StartCoroutine(nextState());
     }
 }

@@ -55,7 +55,8 @@ public class WaitForCivilian : MonoBehaviour {
 			if (PlayerPrefs.GetInt ("LevelNo") == 6) {
 				if (firstCivilianReached || secondsCivilianReached) {
 					isCivilianReached = false;
-					// startedCoRoutine is never reset here, so the delayed restart runs only once.
+					// startedCoRoutine holds while a restart waits, so each arrival starts one delayed
+					// restart.
 					if (!startedCoRoutine) {
 						StartCoroutine (WaitForCivilians ());
 					}
@@ -94,5 +95,6 @@ public class WaitForCivilian : MonoBehaviour {
 		yield return new WaitForSeconds (2f);
 		car_movement.StartMove ();
 		isCivilianReached = false;
+		startedCoRoutine = false;
 	}
 }

@@ -16,6 +16,6 @@ public class WheelRotation1 : MonoBehaviour {
 	}
 
 	void RotateWheel () {
-		transform.Rotate (transform.rotation.x + rotationSpeed * Time.deltaTime, 0, 0);
+		transform.Rotate (rotationSpeed * Time.deltaTime, 0, 0);
 	}
 }

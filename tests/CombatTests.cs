@@ -252,6 +252,19 @@ public class CombatTests : GameTest, IDisposable
             Engine.Run(4);
             Assert.Equal(4, Soldiers().Length);
         }
+
+        // With no placed soldiers, the death of the one soldier a budget of 1 spawns opens the next area.
+        Begin(5, () =>
+        {
+            Area a = Area(0);
+            (a.enemyLimitType, a.totalEnemyKillLimit, a.EnemySoldierCreationStartTimeDelay) = (global::Area.EnemyLimit.LimitToTotalKillTarget, 1, 1);
+            Array.ForEach(Soldiers(), s => s.gameObject.SetActive(false));
+        });
+        EnemySoldier spawned = null;
+        RunUntil(() => (spawned = Soldiers().FirstOrDefault(s => s.gameObject.activeSelf)) != null, 3);
+        Shoot(spawned);
+        Engine.Frame();
+        Assert.True(Area(1).gameObject.activeSelf);
     }
 
     [Fact]
@@ -337,6 +350,7 @@ public class CombatTests : GameTest, IDisposable
         Assert.True(Vector3.Dot(laser.forward, (Camera.main.transform.position - laser.position).normalized) > 0.999f);
         Engine.Run(0.3f);
         Assert.Equal(85, player.hitPoints);
+        Assert.Equal(0, Area(0).firingSoldiersCount);
         Engine.Run(3);
         Assert.Equal(70, player.hitPoints);
         Assert.All(e, s => Assert.Equal(0, Tracers(s)));
@@ -399,6 +413,8 @@ public class CombatTests : GameTest, IDisposable
         Achievements.WeaponReloadCount();
         Achievements.UnlockWeapon(4, WeaponBehavior.WeaponTypeEnum.RifleSniper);
         Assert.Equal((2, 1, 1), (GameConstants.GOLD_BAR_REWARD_COUNT, Pref("reload_count"), Pref("riflecount")));
+        Shoot(e[2]);
+        Assert.Equal(2, GameConstants.GOLD_BAR_REWARD_COUNT);
         Achievements.SetTime(59);
         Assert.Equal(0, Pref("achievement_time_1"));
         Achievements.SetTime(60);

@@ -136,10 +136,13 @@ public class LevelFlowTests : GameTest
         RunUntil(() => trigger.enabled, 20);
         Assert.All(Swats, s => Assert.False(s.GetComponent<Animator>().GetBool("MoveSwat")));
 
-        ShowFps.gameObject.SendMessage("OnTriggerEnter", ThirdPersonNTeam.transform.Find("SwatLead").GetComponent<Collider>());
+        Collider lead = ThirdPersonNTeam.transform.Find("SwatLead").GetComponent<Collider>();
+        ShowFps.gameObject.SendMessage("OnTriggerEnter", lead);
         Frame();
         Assert.False(ShowFps.joystick.GetComponent<Image>().enabled);
-        Run(1.9f);
+        Run(1f);
+        ShowFps.gameObject.SendMessage("OnTriggerEnter", lead);
+        Run(0.9f);
         Assert.False(On(FPSMain));
         Run(0.2f);
         Assert.True(On(FPSMain) && On(HudCamera) && On(Crosshair) && On(Game.transform.GetChild(0).gameObject));
@@ -158,6 +161,7 @@ public class LevelFlowTests : GameTest
         Assert.False(On(Muzzle(0)));
         Run(1.5f);
         Assert.True(On(Muzzle(1)));
+        Assert.Equal(2, Log.ToString().Split("Activating Level").Length);
         Clean();
     }
 
@@ -310,6 +314,20 @@ public class LevelFlowTests : GameTest
         Frame();
         Failed("MISSION FAIL!! BULLETS FINISHED");
 
+        // Once the kills are done, a ship's or truck's arrival and the last bullet no longer fail the level.
+        foreach (int level in new[] { 8, 13, 14 })
+        {
+            Level(level);
+            (Scenes.GamePlay.totalKillCount, Scenes.Weapon.bulletsLeft) = (0, 0);
+            Run(7.1f);
+            M.StopSplineMovingObjectWhenReachedAtDestination();
+            Frame();
+            Assert.False(On(M.dialog_LevelFail));
+        }
+        Level(13);
+        M.StopSplineMovingObjectWhenReachedAtDestination();
+        Failed("MISSION FAIL!! TRUCK CARRYING DRUGS ARRIVED AT DESTINATION SAFELY!");
+
         // Level 1: 2 of 3 kills must be headshots, so the second normal kill fails.
         Level(1);
         Kill(false);
@@ -342,10 +360,11 @@ public class LevelFlowTests : GameTest
             Assert.True(Scenes.Weapon.GetComponentInChildren<MeshRenderer>().enabled && Player.GetComponentInChildren<SmoothMouseLook>().enabled);
             Shoot(Enemies()[0], true);
             GamePlay play = Scenes.GamePlay;
+            Messages.Dialog.gameObject.SetActive(true); // a message still open at the win is hidden
             play.StartCoroutine(play.MissionComplete(1f));
             Run(1.1f);
             GameOverDialog over = GameOver;
-            Assert.True(On(over.SuccessBg) && On(over.gameObject) && GC.GOLD_BAR_REWARD_COUNT == 1);
+            Assert.True(On(over.SuccessBg) && On(over.gameObject) && GC.GOLD_BAR_REWARD_COUNT == 1 && !Briefing);
             Assert.Equal(new[] { "52", "15", "67" }, new[] { over.objectiveCashText.text, over.headshotCashText.text, over.objectiveTotalMissionCashText.text });
             Assert.Equal((6, 17f, 52f), (R.Support_normal_kill, R.Support_headshotPrice, R.Support_missionSuccessPrice));
             Assert.InRange(R.Support_DamageRequired, 13, 15);

@@ -126,6 +126,10 @@ public class WorldTests : GameTest
         Assert.True(!enemy.activeSelf && car.position.z > 12);
         Engine.Run(1);
         Assert.True(car.position.z < 3);
+        Engine.Run(2);
+        car.SendMessage("OnTriggerEnter", Make<BoxCollider>("CivilianEnemy_BeardCap"));
+        Engine.Run(2.1f);
+        Assert.True(car.position.z < 3);
 
         CivilianReachesCar(3);
         Engine.Frame();
@@ -154,7 +158,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void ACivilianGoesThroughItsStatesOnce()
+    public void ACivilianCyclesThroughItsStates()
     {
         var civilian = Built(() => Make<StateBehaviorCivilian>("Civilian_Man", null, typeof(Animator)));
         civilian.states = [new State { stateName = "Walk", time = 1 }, new State { stateName = "Idle", time = 2 }, new State { stateName = "Run", time = 1 }];
@@ -163,8 +167,8 @@ public class WorldTests : GameTest
         Assert.Equal(("Walk", 0), Now());
         Engine.Run(1.1f);
         Assert.Equal(("Idle", 1), Now());
-        Engine.Run(4);
-        Assert.Equal(("Run", 0), Now());
+        Engine.Run(3);
+        Assert.Equal(("Walk", 0), Now());
     }
 
     [Fact]
@@ -190,7 +194,7 @@ public class WorldTests : GameTest
         (float, float) Brakes() => (sedan.speed, sedan.GetComponentsInChildren<Light>().Sum(l => l.intensity));
         Engine.Run(0.5f);
         float spun = wheel.localEulerAngles.x, z = truck.position.z;
-        Assert.InRange(spun, 30, 36);
+        Assert.Equal(30, R(spun));
         boat.SendMessage("ReachedAtDestination");
         boat.SendMessage("SlowBoatSpeed");
         truck.GetComponentInChildren<ExplodableObject>().Explode();
@@ -288,12 +292,13 @@ public class WorldTests : GameTest
 
         var ground = Obj("Ground", null, new Vector3(0, -0.5f, 0), typeof(BoxCollider));
         (ground.tag, ground.GetComponent<BoxCollider>().size) = ("Terrain", new Vector3(100, 1, 100));
-        (deer.transform.position, deer.foodEatDistance, deer.eatingTime) = (new Vector3(0, 5, 0), 2.5f, 1);
+        (deer.transform.position, deer.eatingTime) = (new Vector3(0, 5, 0), 1);
         deer.StartCoroutine(deer.Eat(Obj("Grass", null, new Vector3(5, 0, 0)).transform));
-        Engine.Run(4);
-        Assert.Equal(("Eat", 2f, 3.5f), (deer.AnimationComponent.playingClip, R(deer.transform.position.y), MathF.Round(deer.transform.position.x, 1)));
+        Engine.Run(4.5f);
+        Assert.Equal(("Eat", 2f, 4f), (deer.AnimationComponent.playingClip, R(deer.transform.position.y), MathF.Round(deer.transform.position.x, 1)));
         Engine.Run(2);
         Assert.Equal(("Idle", 0.5f), Now());
+        Assert.True(deer.transform.position.x == 0 && deer.transform.position.z > 0);
     }
 
     [Fact]
@@ -384,6 +389,9 @@ public class WorldTests : GameTest
         Engine.Run(1);
         Assert.Equal((1f, 0f), (R(mover.position.x), R(mover.position.z)));
         Assert.True((arrow.forward - mover.position.normalized).magnitude < 1e-4f);
+        Camera.main.transform.eulerAngles = new Vector3(0, 90, 0);
+        Engine.Run(1);
+        Assert.Equal((1f, -1f), (R(mover.position.x), R(mover.position.z)));
     }
 
     [Fact]

@@ -35,8 +35,8 @@ public class FourWayController : MonoBehaviour
                 perfectAxisDot = substitutionAxisDot;
             }
         }
-        // The chosen axis goes through the camera's inverse rotation.
-        Vector3                 resultingMoveVector = _mainCameraTransform.InverseTransformDirection(perfectAxisVector);
+        // The chosen axis goes through the camera's rotation, so the move is camera-relative.
+        Vector3                 resultingMoveVector = _mainCameraTransform.TransformDirection(perfectAxisVector);
         // Flattened before Normalize so the speed stays at one unit per second on the ground
         // plane. A purely vertical result normalizes to zero and gives no movement.
         resultingMoveVector.y = 0.0f;
