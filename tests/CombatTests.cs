@@ -77,7 +77,6 @@ public class CombatTests : GameTest, IDisposable
         Assert.True(Scenes.GameOver.gameObject.activeSelf && Scenes.GameOver.FailedBg.activeSelf);
     }
 
-    // C1
     [Fact]
     public void HitsDamageAndAlertKillsCountAndHeadshotsDoubleAndPay()
     {
@@ -150,7 +149,6 @@ public class CombatTests : GameTest, IDisposable
         AssertFailedDialog();
     }
 
-    // C1 (final kill) and C2
     [Fact]
     public void TheFinalKillPlaysTheSlowMotionBulletAndCompletesTheLevel()
     {
@@ -186,7 +184,7 @@ public class CombatTests : GameTest, IDisposable
         Assert.True(Scenes.GameOver.SuccessBg.activeSelf);
     }
 
-    // C1 (the ship levels; level 8's briefing boards the chopper)
+    // Level 8's briefing boards the chopper on the way.
     [Fact]
     public void OnTheShipLevelsTheFinalKillStopsTheShipForTheSlowMotionBullet()
     {
@@ -208,7 +206,6 @@ public class CombatTests : GameTest, IDisposable
         }
     }
 
-    // C3
     [Fact]
     public void AnAreaSpawnsOnItsTimerRemovesTheDeadAndOpensTheNextArea()
     {
@@ -305,7 +302,6 @@ public class CombatTests : GameTest, IDisposable
         AssertFailedDialog();
     }
 
-    // C4
     [Fact]
     public void AlertedRiflemenFireBurstsOfTracersAndPauseResumeAndStop()
     {
@@ -400,7 +396,6 @@ public class CombatTests : GameTest, IDisposable
         Assert.Equal(real + 1, unscaled.GetElapsedSeconds(), 1);
     }
 
-    // C5
     [Fact]
     public void KillsHeadshotsReloadsUnlocksAndTimeCountAchievements()
     {
@@ -451,7 +446,6 @@ public class CombatTests : GameTest, IDisposable
         Assert.Equal(2, GameConstants.GOLD_BAR_REWARD_COUNT);
     }
 
-    // C6
     static WeaponsManagementArrayScript Arsenal(out Weapon[] weapons)
     {
         WeaponsManagementArrayScript arsenal = null;
