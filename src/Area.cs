@@ -265,7 +265,7 @@ public class Area : MonoBehaviour
                 // the max, so 2 and 5 give any time from 2 to 5 s.
                 enemySoldierCreationTimer.SetTimeDuration(Random.Range(MinEnemyCreationTimeDelay, MaxEnemyCreationTimeDelay));
                 // The soldier spawns at the prefab's own position with no rotation.
-                GameObject newSoldierObject = (GameObject)Instantiate(prefab_soldier.gameObject, prefab_soldier.transform.position, Quaternion.identity);
+                GameObject newSoldierObject = Instantiate(prefab_soldier.gameObject, prefab_soldier.transform.position, Quaternion.identity);
 
                 if (newSoldierObject.transform.parent != Enemies)
                 {
@@ -384,7 +384,7 @@ public class Area : MonoBehaviour
         // A scene object tagged Timer is the template. The clone is untagged so later lookups
         // still find the template.
         GameObject mprefab_Timer = GameObject.FindGameObjectWithTag("Timer");
-        GameObject prefab_timer = (GameObject)Instantiate(mprefab_Timer, Vector3.zero, Quaternion.identity);
+        GameObject prefab_timer = Instantiate(mprefab_Timer, Vector3.zero, Quaternion.identity);
         prefab_timer.tag = "Untagged";
 
         Timer tempTimerComponent = (Timer)prefab_timer.GetComponent("Timer");

@@ -222,7 +222,7 @@ public class Bullet : MonoBehaviour {
             this.StartCoroutine(EnableFiring(4f));
 
             // Show Blood
-            GameObject blood = (GameObject)Instantiate(prefab_blood, targetEnemy.transform.position, Quaternion.identity);
+            GameObject blood = Instantiate(prefab_blood, targetEnemy.transform.position, Quaternion.identity);
             blood.transform.LookAt(Camera.main.transform);
             // The spawn position given above is overridden, so blood appears at the bullet mesh.
             blood.transform.position = bulletMesh.transform.position;
@@ -338,7 +338,7 @@ public class Bullet : MonoBehaviour {
     }
 
     private UnscaledTimer CreateUnscaledTimer(float delay_) {
-        GameObject prefab_timerObject = (GameObject)Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
+        GameObject prefab_timerObject = Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
         prefab_timerObject.transform.parent = transform;
         UnscaledTimer unscaledTimer = (UnscaledTimer)prefab_timerObject.GetComponent("UnscaledTimer");
         unscaledTimer.SetTimeDuration(delay_);

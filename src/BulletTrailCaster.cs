@@ -28,7 +28,7 @@ public class BulletTrailCaster : MonoBehaviour {
 	}
 
     public GameObject CreateBulletTrail() {
-        GameObject shinjiObject = (GameObject)Object.Instantiate(bullletTrail_prefab);
+        GameObject shinjiObject = Object.Instantiate(bullletTrail_prefab);
         shinjiObject.SetActive(true);
         shinjiObject.transform.parent = this.transform;
         shinjiObject.transform.localPosition = Vector3.zero;

@@ -66,7 +66,7 @@ public class DialogButton : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		render = gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>() as SpriteRenderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 	}
 	
 	public void ResetButton(){

@@ -216,7 +216,7 @@ public class EnemyFireManager : MonoBehaviour
 				
 				if(soldier.soldierType == EnemySoldier.SoldierType.Rifle)
 				{
-					bulletTrailObj = (GameObject)GameObject.Instantiate(enemyBulletTrailTracer.gameObject);
+					bulletTrailObj = GameObject.Instantiate(enemyBulletTrailTracer.gameObject);
 					if (WeaponObj.Length > 0) {
 						bulletTrailObj.transform.parent = WeaponObj [0].transform;
 					} else {
@@ -235,7 +235,7 @@ public class EnemyFireManager : MonoBehaviour
 						
 						muzzleLight.GetComponent<Light>().enabled = true;
 						// Integer Random.Range excludes the upper bound, so intensity is 6 or 7.
-						muzzleLight.GetComponent<Light>().intensity = (float)Random.Range (6, 8);
+						muzzleLight.GetComponent<Light>().intensity = Random.Range (6, 8);
 						audio_source.PlayOneShot(fire_audioclip);
 						
 						if(soldier.soldierType == EnemySoldier.SoldierType.Rifle)
@@ -349,11 +349,11 @@ public class EnemyFireManager : MonoBehaviour
 	private Timer CreateTimer(float delay_)
 	{
 		GameObject originalTimer = GameObject.FindGameObjectWithTag ("Timer");
-		GameObject Timer = (GameObject)GameObject.Instantiate (originalTimer, Vector3.zero, Quaternion.identity);
-		Timer.tag = "Untagged";
-		object timerObj = Timer.GetComponent ("Timer");
-		(timerObj as Timer).SetTimeDuration(delay_);
+		GameObject timerObject = GameObject.Instantiate (originalTimer, Vector3.zero, Quaternion.identity);
+		timerObject.tag = "Untagged";
+		Timer timer = (Timer)timerObject.GetComponent ("Timer");
+		timer.SetTimeDuration(delay_);
 		
-		return timerObj as Timer;
+		return timer;
 	}
 }

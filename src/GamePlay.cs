@@ -449,7 +449,7 @@ public class GamePlay : MonoBehaviour {
 							StartCoroutine(SetIronSightWeaponZoomDampingActive(4.0f, true));
 							
 
-							GameObject tempBulletObject = (GameObject)Instantiate(BulletPrefab, BulletPrefab.transform.position, BulletPrefab.transform.rotation);
+							GameObject tempBulletObject = Instantiate(BulletPrefab, BulletPrefab.transform.position, BulletPrefab.transform.rotation);
 							tempBulletObject.SetActive(true);
 							tempBulletObject.transform.localScale = BulletPrefab.transform.lossyScale;
 
@@ -508,7 +508,7 @@ public class GamePlay : MonoBehaviour {
 							}
 							else{
 								hitTransform.GetComponent<EnemySoldier>().Hit(damage);
-								GameObject eTGO = GameObject.Instantiate(PlayerGUIComponent.text_headshot.gameObject) as GameObject;
+								GameObject eTGO = GameObject.Instantiate(PlayerGUIComponent.text_headshot.gameObject);
 								eTGO.transform.parent = PlayerGUIComponent.text_headshot.transform.parent;
 								eTGO.transform.localScale = PlayerGUIComponent.text_headshot.transform.localScale * 3.0f;
 								eTGO.transform.localPosition = Vector3.zero;
@@ -741,7 +741,7 @@ public class GamePlay : MonoBehaviour {
 	{
 		
 		GameObject obj = GameObject.FindGameObjectWithTag("Timer");
-		GameObject newObj = GameObject.Instantiate(obj, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newObj = GameObject.Instantiate(obj, Vector3.zero, Quaternion.identity);
 		// Clones are untagged so later "Timer" tag lookups keep returning the template rather than
 		// a clone.
 		newObj.tag = "Untagged";
@@ -753,7 +753,7 @@ public class GamePlay : MonoBehaviour {
 
 	private UnscaledTimer CreateUnscaledTimer(float delay_)
 	{
-		GameObject newObj = GameObject.Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newObj = GameObject.Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
 		// Parented to this object so the timer is destroyed along with it.
 		newObj.transform.parent = transform;
 		UnscaledTimer timerComponent = (UnscaledTimer) newObj.GetComponent("UnscaledTimer");

@@ -22,7 +22,7 @@ public class TouchScriptNavy : MonoBehaviour {
         // isInBounds flips touch y before testing them.
         fireButtonRect = new Rect (Screen.width - Utils.getX(180), Screen.height - Utils.getY(220), Utils.getY(180), Utils.getY (120));
         zoomButtonRect = new Rect (Screen.width - Utils.getX(100), Screen.height - Utils.getY(100), Utils.getY(100), Utils.getY (100));
-        smoothMouseLook = transform.GetComponent (typeof(SmoothMouseLook)) as SmoothMouseLook;
+        smoothMouseLook = transform.GetComponent<SmoothMouseLook> ();
         inputControl = GameObject.FindGameObjectWithTag ("Player").GetComponent<InputControl> ();
     }
 

@@ -9,7 +9,7 @@ public class Utils{
 	public static float Round(float value, int digits)
 	{
 		// Rounds to a number of decimal places, e.g. Round(3.14159f, 2) gives 3.14.
-		float mult = Mathf.Pow(10.0f, (float)digits);
+		float mult = Mathf.Pow(10.0f, digits);
 		return Mathf.Round(value * mult) / mult;
 	}
 
