@@ -281,7 +281,6 @@ public class Bullet : MonoBehaviour {
     public bool FindTagOfParentObject(string typeName, Collider collider_)
     {
         Transform transform_ = collider_.transform;
-        int count = 0;
         while (transform_ != null)
         {
             if (transform_.tag == typeName.Trim())
@@ -290,7 +289,6 @@ public class Bullet : MonoBehaviour {
                 return true;
             }
             transform_ = transform_.parent;
-            count++;
         }
         return false;
     }

@@ -107,7 +107,6 @@ public class DialogButton : MonoBehaviour {
 		
 		if(isActive){
 			RaycastHit hit;
-			Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y);
 			Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 			
 			// Touch input on Android and iOS, the mouse everywhere else, including the editor.
@@ -280,19 +279,13 @@ public class DialogButton : MonoBehaviour {
 		float currScaleY = transform.localScale.y;
 		
 		float newScaleX = (currScaleX * DefaultScreenHeight) / (DefaultScreenWidth) * currWidth / currHeight;
-		float newScaleY = (currScaleY * DefaultScreenWidth / DefaultScreenHeight) * currWidth / currHeight;
-		
-		float newScaleY2 = (currScaleY * DefaultScreenHeight / DefaultScreenWidth) * currWidth / currHeight;
-		
-		
-		float newScaleY3 = (currScaleY * DefaultScreenWidth / DefaultScreenHeight) * currHeight / currWidth;
-		float newScaleY4 = (currScaleY * DefaultScreenHeight / DefaultScreenWidth) * currHeight / currWidth;
+		float newScaleY = (currScaleY * DefaultScreenHeight / DefaultScreenWidth) * currWidth / currHeight;
 		
 		if (MultiresScale){
 			if(!maintainAspectRation)
 				transform.localScale = new Vector3(newScaleX, transform.localScale.y, transform.localScale.z);
 			else
-				transform.localScale = new Vector3(newScaleX, newScaleY2, transform.localScale.z);
+				transform.localScale = new Vector3(newScaleX, newScaleY, transform.localScale.z);
 		}
 		if (MultiresPosition) {
 			

@@ -151,7 +151,6 @@ public class EnemyFireManager : MonoBehaviour
 		
 		if (muzzleFlash)
 		{
-			float muzzleAlpha =  muzzleFlash.GetComponent<Renderer>().material.GetColor("_TintColor").a;
 			muzzleFlash.GetComponent<Renderer>().material.SetColor("_TintColor", muzzleFlashTintColor);
 			// The light is switched off every frame, so a hit lights it for a single frame.
 			muzzleLight.GetComponent<Light>().enabled = false;

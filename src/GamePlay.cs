@@ -332,7 +332,6 @@ public class GamePlay : MonoBehaviour {
 			MyGameLevelManager.OnPlayerFiredEvent(hitTransform.gameObject);
 		}
 		
-		int counter = 0;
 		// Walks up from the struck collider to the first ancestor tagged EnemySoldier, so hits on
 		// child colliders such as the head count. Only one enemy is handled per shot because of
 		// the break.
@@ -558,7 +557,6 @@ public class GamePlay : MonoBehaviour {
 				}
 		
 			hitTransform = hitTransform.parent;
-			counter++;
 		}
 	}
 	

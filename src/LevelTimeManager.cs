@@ -33,8 +33,6 @@ public class LevelTimeManager : MonoBehaviour
 		{
 			int min = (int)(Mathf.Floor (t / 60));  // calculating the minutes from the total time 
 			int sec = (int)t % 60;					// calculating the seconds from the total time
-			int ms = (int)(t * 100) % 100;			// calculating the miliseconds from the total time
-			string timerValue = min + ":" + sec + ":" + ms;
 			string minutesSeconds = min + ":" + sec;
 			timer.text = minutesSeconds;
 		}

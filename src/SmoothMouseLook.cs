@@ -63,9 +63,7 @@ public class SmoothMouseLook : MonoBehaviour
 		
 		// Only the camera's world yaw is kept, and rotationX and rotationY are applied on top of
 		// it.
-		Vector3 temp = new Vector3(0, Camera.main.transform.eulerAngles.y, 0);
-	
-		originalRotation.eulerAngles = temp;
+		originalRotation.eulerAngles = new Vector3(0, Camera.main.transform.eulerAngles.y, 0);
 		
 		sensitivityAmt = sensitivity;
 
@@ -87,9 +85,7 @@ public class SmoothMouseLook : MonoBehaviour
 		myTransform = transform;
 		originalRotation = myTransform.localRotation;
 		
-		Vector3 temp = new Vector3(0, Camera.main.transform.eulerAngles.y, 0);
-
-		originalRotation.eulerAngles = temp;
+		originalRotation.eulerAngles = new Vector3(0, Camera.main.transform.eulerAngles.y, 0);
 		
 	}
 	

@@ -49,10 +49,8 @@ public class Utils{
 	
 	public static void makeMultiresObject(Transform obj){
 		float objScaleX = obj.localScale.x;
-		float objScaleY = obj.localScale.y;
 		float objScaledScaleX = (objScaleX  * 640f / 960f) *Screen.width/Screen.height;
-		// Worked out but never applied; only the x scale and x position change.
-		float objScaledScaleY = (objScaleY  * 960f / 640f) *Screen.width/Screen.height;
+		// Only the x scale and x position change.
 		
 		obj.localScale = new Vector3(objScaledScaleX, obj.localScale.y, obj.localScale.z);
 		
