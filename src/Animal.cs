@@ -133,11 +133,11 @@ public class Animal : MonoBehaviour
 
     public void moveOnUpdate(GameObject targetToEat_)
     {
-        Vector3 direction = new Vector3(transform.position.x, transform.position.y+1f, transform.position.z);
+        Vector3 rayOrigin = new Vector3(transform.position.x, transform.position.y+1f, transform.position.z);
         
         // The ray starts 1 unit above the pivot. Only a hit on a Terrain-tagged collider moves it,
         // and with height 2 the pivot sits 2 units above the hit point.
-        if (Physics.Raycast(direction, -transform.up, out hit ) && hit.collider && hit.collider.tag == "Terrain")
+        if (Physics.Raycast(rayOrigin, -transform.up, out hit ) && hit.collider && hit.collider.tag == "Terrain")
         {
             // Change the Y coordinate of the GameObject's
             // posiiton to the y coordinate of the point where

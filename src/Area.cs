@@ -383,13 +383,13 @@ public class Area : MonoBehaviour
     {
         // A scene object tagged Timer is the template. The clone is untagged so later lookups
         // still find the template.
-        GameObject mprefab_Timer = GameObject.FindGameObjectWithTag("Timer");
-        GameObject prefab_timer = Instantiate(mprefab_Timer, Vector3.zero, Quaternion.identity);
-        prefab_timer.tag = "Untagged";
+        GameObject timerTemplate = GameObject.FindGameObjectWithTag("Timer");
+        GameObject timerObject = Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
+        timerObject.tag = "Untagged";
 
-        Timer tempTimerComponent = (Timer)prefab_timer.GetComponent("Timer");
-        tempTimerComponent.SetTimeDuration(delay_);
+        Timer timerComponent = (Timer)timerObject.GetComponent("Timer");
+        timerComponent.SetTimeDuration(delay_);
 
-        return tempTimerComponent;
+        return timerComponent;
     }
 }

@@ -242,34 +242,34 @@ public class Bullet : MonoBehaviour {
         }
 
         // Slow timescale down to 0.01, then bring it back from 0.3 to 1
-        iTween.ValueTo(gameObject, iTween.Hash("from", Time.timeScale, "to", 0.01f, "time", 0.3f, "onupdate", "f1", "ignoretimescale", true));
+        iTween.ValueTo(gameObject, iTween.Hash("from", Time.timeScale, "to", 0.01f, "time", 0.3f, "onupdate", "SetTimeScale", "ignoretimescale", true));
         // Starts 1.4 s after the hit, jumping to 0.3 and ramping to 1 over 0.05 s.
-        iTween.ValueTo(gameObject, iTween.Hash("from", 0.3f, "to", 1, "delay", 1.4f, "time", 0.05f, "onupdate", "f1", "ignoretimescale", true));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0.3f, "to", 1, "delay", 1.4f, "time", 0.05f, "onupdate", "SetTimeScale", "ignoretimescale", true));
 
 
             // Show the headshot text
             if (enemySoldier.deathReason == EnemySoldier.EnemyDeathReason.Headshot)
             {
-                TextMesh prefeb = GameObject.Find("HeadshotTextObject").transform.GetChild(0).GetComponent<TextMesh>();
+                TextMesh headshotTemplate = GameObject.Find("HeadshotTextObject").transform.GetChild(0).GetComponent<TextMesh>();
                 // The template child stays inactive; a copy is shown and destroyed after 3
                 // seconds.
-                GameObject textPrefeb = Instantiate(prefeb.gameObject);
+                GameObject headshotText = Instantiate(headshotTemplate.gameObject);
 
-                textPrefeb.transform.parent = prefeb.transform.parent;
-                textPrefeb.transform.localScale = prefeb.transform.localScale * 3;
+                headshotText.transform.parent = headshotTemplate.transform.parent;
+                headshotText.transform.localScale = headshotTemplate.transform.localScale * 3;
 
-                textPrefeb.transform.localPosition = Vector3.zero;
+                headshotText.transform.localPosition = Vector3.zero;
 
-                textPrefeb.SetActive(true);
+                headshotText.SetActive(true);
                 
 
-                Destroy(textPrefeb, 3);
+                Destroy(headshotText, 3);
 
                 Debug.Log("Headshot text shown from Bullet.cs");
-                iTween.ScaleTo(textPrefeb, iTween.Hash("scale", prefeb.transform.localScale * 0.8f, "time", 0.2f, "easetype", iTween.EaseType.easeInExpo));
-                iTween.PunchRotation(textPrefeb, iTween.Hash("z", 10, "time", 1, "easetype", iTween.EaseType.easeInExpo));
-                iTween.MoveTo(textPrefeb, iTween.Hash("y", 8f,"islocal", true, "delay", 0.3f ,"time", 2));
-                iTween.FadeTo(textPrefeb, iTween.Hash("amount", 0, "delay",2f,"time", 1));
+                iTween.ScaleTo(headshotText, iTween.Hash("scale", headshotTemplate.transform.localScale * 0.8f, "time", 0.2f, "easetype", iTween.EaseType.easeInExpo));
+                iTween.PunchRotation(headshotText, iTween.Hash("z", 10, "time", 1, "easetype", iTween.EaseType.easeInExpo));
+                iTween.MoveTo(headshotText, iTween.Hash("y", 8f,"islocal", true, "delay", 0.3f ,"time", 2));
+                iTween.FadeTo(headshotText, iTween.Hash("amount", 0, "delay",2f,"time", 1));
             }
             
     }
@@ -293,7 +293,7 @@ public class Bullet : MonoBehaviour {
         return false;
     }
 
-    public void f1(float value) {
+    public void SetTimeScale(float value) {
         Time.timeScale = value;
     }
 
@@ -336,9 +336,9 @@ public class Bullet : MonoBehaviour {
     }
 
     private UnscaledTimer CreateUnscaledTimer(float delay_) {
-        GameObject prefab_timerObject = Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
-        prefab_timerObject.transform.parent = transform;
-        UnscaledTimer unscaledTimer = (UnscaledTimer)prefab_timerObject.GetComponent("UnscaledTimer");
+        GameObject timerObject = Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
+        timerObject.transform.parent = transform;
+        UnscaledTimer unscaledTimer = (UnscaledTimer)timerObject.GetComponent("UnscaledTimer");
         unscaledTimer.SetTimeDuration(delay_);
         return unscaledTimer;
     }

@@ -28,15 +28,15 @@ public class BulletTrailCaster : MonoBehaviour {
 	}
 
     public GameObject CreateBulletTrail() {
-        GameObject shinjiObject = Object.Instantiate(bullletTrail_prefab);
-        shinjiObject.SetActive(true);
-        shinjiObject.transform.parent = this.transform;
-        shinjiObject.transform.localPosition = Vector3.zero;
-        shinjiObject.transform.localRotation = Quaternion.identity;
+        GameObject bulletTrail = Object.Instantiate(bullletTrail_prefab);
+        bulletTrail.SetActive(true);
+        bulletTrail.transform.parent = this.transform;
+        bulletTrail.transform.localPosition = Vector3.zero;
+        bulletTrail.transform.localRotation = Quaternion.identity;
 		// Random.Range with ints excludes the upper bound, so every child can be chosen; there
 		// must be at least one child.
-		shinjiObject.transform.LookAt(EnemyBulletTrailTargetObject.GetChild(Random.Range(0,EnemyBulletTrailTargetObject.childCount)).transform.position);
-        shinjiObject.GetComponent<BulletTrailMove>().speed = speed;
-        return shinjiObject;
+		bulletTrail.transform.LookAt(EnemyBulletTrailTargetObject.GetChild(Random.Range(0,EnemyBulletTrailTargetObject.childCount)).transform.position);
+        bulletTrail.GetComponent<BulletTrailMove>().speed = speed;
+        return bulletTrail;
     }
 }

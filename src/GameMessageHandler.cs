@@ -130,7 +130,7 @@ public class GameMessageHandler : MonoBehaviour {
 		// The text stays hidden while the panel grows. The y tween ends at 0.5 s and the x tween
 		// runs from 0.6 s to 1.1 s, so the text appears at 1.0 s.
 		Dialog_Text.gameObject.SetActive(false);	
-		StartCoroutine(SetDialogTestActive(true,1.0f));
+		StartCoroutine(SetDialogTextActive(true,1.0f));
 		
 		// This must be read before the next line collapses the panel, because every later opening
 		// tweens back to this size.
@@ -144,7 +144,7 @@ public class GameMessageHandler : MonoBehaviour {
 		
 	}
 	
-	IEnumerator SetDialogTestActive (bool isActive,float time) {
+	IEnumerator SetDialogTextActive (bool isActive,float time) {
 		yield return new WaitForSeconds(time);
 		Dialog_Text.gameObject.SetActive(isActive);
 	}
@@ -220,7 +220,7 @@ public class GameMessageHandler : MonoBehaviour {
 		iTween.ScaleTo(Dialog.GetChild(0).gameObject, iTween.Hash("x", oldScale.x, "time", 0.5f,"delay",0.6f, "easetype", iTween.EaseType.linear));
 		iTween.ScaleTo(Dialog.GetChild(0).gameObject, iTween.Hash("y", oldScale.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
 		
-		StartCoroutine(SetDialogTestActive(true,1.0f));
+		StartCoroutine(SetDialogTextActive(true,1.0f));
 
 		Dialog_Text.text=msg;
 		

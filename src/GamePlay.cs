@@ -131,10 +131,10 @@ public class GamePlay : MonoBehaviour {
 		{
 			totalKillsToMake = headshotsKillInRow;
 		}
-		TextMesh thisText = kill_text.GetComponent<TextMesh>();
+		TextMesh killTextMesh = kill_text.GetComponent<TextMesh>();
 		// Shows kills made out of kills needed. When rifle kills are the only goal, it starts at
 		// 0/N.
-		thisText.text = (totalKillsToMake-normalRifleKills-normalSniperKills) + "/" + totalKillsToMake;
+		killTextMesh.text = (totalKillsToMake-normalRifleKills-normalSniperKills) + "/" + totalKillsToMake;
 
 		BulletSound = GameObject.Find("bulletslowmotion").GetComponent<AudioSource>();
 		BulletMoveSound = GameObject.Find("bulletslowmotionmovement").GetComponent<AudioSource>();
@@ -160,10 +160,10 @@ public class GamePlay : MonoBehaviour {
 	{
 		if(GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.SUPPORT_ZONE)
 		{
-			var temp = GameObject.Find("LevelDisplayCamera");
-			if(temp)
+			var levelDisplayCamera = GameObject.Find("LevelDisplayCamera");
+			if(levelDisplayCamera)
 			{
-				temp.transform.parent.gameObject.SetActive(false);
+				levelDisplayCamera.transform.parent.gameObject.SetActive(false);
 			}
 			GameLevelManagerComponent.EnableAreas();
 			transform.GetComponent<FPSPlayer>().WeaponBehaviorComponent.SetRendererActive(true);
@@ -297,15 +297,15 @@ public class GamePlay : MonoBehaviour {
 		// counts against the rifle-kill goal.
 		if(hit.collider.tag == "BlastEnemy")
 		{
-			GameObject temp1;
+			GameObject gameManager;
 			if(explodes>0)
 			{
 				hit.collider.GetComponent<ExplodableObject>().Explode();
 				explodes--;
 			}
-			temp1 = GameObject.FindGameObjectWithTag("GameManager");
+			gameManager = GameObject.FindGameObjectWithTag("GameManager");
 			// This path is indexed by the saved "LevelNo", not GameConstants.LEVEL_NO.
-			Transform parentLevel = temp1.transform.GetChild(PlayerPrefs.GetInt("LevelNo")-1).gameObject.transform;
+			Transform parentLevel = gameManager.transform.GetChild(PlayerPrefs.GetInt("LevelNo")-1).gameObject.transform;
 			Transform parentArea = parentLevel.transform.GetChild(0).gameObject.transform;
 			Transform parentEnemies = parentArea.transform.GetChild(1).gameObject.transform;
 			int totalChild = parentEnemies.gameObject.transform.childCount;
@@ -379,15 +379,15 @@ public class GamePlay : MonoBehaviour {
 						if(normalRifleKills > 0)
 						{
 							--normalRifleKills;
-							TextMesh thiText = kill_text.GetComponent<TextMesh>();
-							thiText.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
+							TextMesh killTextMesh = kill_text.GetComponent<TextMesh>();
+							killTextMesh.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
 						}
 
 						if(normalSniperKills > 0)
 						{
 							normalSniperKills--;
-							TextMesh thiText = kill_text.GetComponent<TextMesh>();
-							thiText.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
+							TextMesh killTextMesh = kill_text.GetComponent<TextMesh>();
+							killTextMesh.text = (totalKillsToMake - normalRifleKills - normalSniperKills) + "/" + totalKillsToMake;
 						}
 						
 						if(headshotKill > 0 && isHeadShot)
@@ -406,8 +406,8 @@ public class GamePlay : MonoBehaviour {
 								ES.deathReason = EnemySoldier.EnemyDeathReason.Headshot;
 								GameConstants.wasHeadShot = true;
 								headshotsKillInRow--;
-								TextMesh thiText = kill_text.GetComponent<TextMesh>();
-								thiText.text = (totalKillsToMake - headshotsKillInRow) + "/" + totalKillsToMake;
+								TextMesh killTextMesh = kill_text.GetComponent<TextMesh>();
+								killTextMesh.text = (totalKillsToMake - headshotsKillInRow) + "/" + totalKillsToMake;
 							}
 							else
 							{
@@ -448,11 +448,11 @@ public class GamePlay : MonoBehaviour {
 							StartCoroutine(SetIronSightWeaponZoomDampingActive(4.0f, true));
 							
 
-							GameObject tempBulletObject = Instantiate(BulletPrefab, BulletPrefab.transform.position, BulletPrefab.transform.rotation);
-							tempBulletObject.SetActive(true);
-							tempBulletObject.transform.localScale = BulletPrefab.transform.lossyScale;
+							GameObject bulletObject = Instantiate(BulletPrefab, BulletPrefab.transform.position, BulletPrefab.transform.rotation);
+							bulletObject.SetActive(true);
+							bulletObject.transform.localScale = BulletPrefab.transform.lossyScale;
 
-							Bullet bullet = tempBulletObject.GetComponent<Bullet>();
+							Bullet bullet = bulletObject.GetComponent<Bullet>();
 							bullet.SetControllers(Controllers.gameObject);
 							bullet.OnBulletDestroy_Event += OnBulletDestroy_Event;
 							bullet.AnimationCompleteEvent += OnBulletAnimationCompleteEvent;
@@ -507,19 +507,19 @@ public class GamePlay : MonoBehaviour {
 							}
 							else{
 								hitTransform.GetComponent<EnemySoldier>().Hit(damage);
-								GameObject eTGO = GameObject.Instantiate(PlayerGUIComponent.text_headshot.gameObject);
-								eTGO.transform.parent = PlayerGUIComponent.text_headshot.transform.parent;
-								eTGO.transform.localScale = PlayerGUIComponent.text_headshot.transform.localScale * 3.0f;
-								eTGO.transform.localPosition = Vector3.zero;
-								eTGO.SetActive(true);
+								GameObject headshotText = GameObject.Instantiate(PlayerGUIComponent.text_headshot.gameObject);
+								headshotText.transform.parent = PlayerGUIComponent.text_headshot.transform.parent;
+								headshotText.transform.localScale = PlayerGUIComponent.text_headshot.transform.localScale * 3.0f;
+								headshotText.transform.localPosition = Vector3.zero;
+								headshotText.SetActive(true);
 								// The popup is destroyed at 3 s, exactly when the fade (2 s delay
 								// + 1 s) ends.
-								Destroy(eTGO,3.0f);
+								Destroy(headshotText,3.0f);
 								
-								iTween.ScaleTo(eTGO,iTween.Hash("scale",PlayerGUIComponent.text_headshot.transform.localScale*0.8f, "time", .2f, "easetype", iTween.EaseType.easeInExpo));
-								iTween.PunchRotation(eTGO,iTween.Hash("z", 10, "time", 1, "easytype", iTween.EaseType.easeInExpo));
-								iTween.MoveTo(eTGO, iTween.Hash("y", 8.0f, "islocal", true, "delay", 0.3f, "time", 2.0f));
-								iTween.FadeTo(eTGO,iTween.Hash("amount",0,"delay",2.0f,"time",1.0f));
+								iTween.ScaleTo(headshotText,iTween.Hash("scale",PlayerGUIComponent.text_headshot.transform.localScale*0.8f, "time", .2f, "easetype", iTween.EaseType.easeInExpo));
+								iTween.PunchRotation(headshotText,iTween.Hash("z", 10, "time", 1, "easytype", iTween.EaseType.easeInExpo));
+								iTween.MoveTo(headshotText, iTween.Hash("y", 8.0f, "islocal", true, "delay", 0.3f, "time", 2.0f));
+								iTween.FadeTo(headshotText,iTween.Hash("amount",0,"delay",2.0f,"time",1.0f));
 
 							}
 							

@@ -35,13 +35,13 @@ public class MoveTeamToSpots : MonoBehaviour {
 
 		// Index of the last of this level's three paths; it counts down by one for each squad
 		// member.
-		int x = (currentLevel + 1) * 3 - 1;
+		int pathIndex = (currentLevel + 1) * 3 - 1;
 
-		swat3.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (x).gameObject.GetComponent<PathManager> ();
-		x--;
-		swat2.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (x).gameObject.GetComponent<PathManager> ();
-		x--;
-		swat1.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (x).gameObject.GetComponent<PathManager> ();
+		swat3.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (pathIndex).gameObject.GetComponent<PathManager> ();
+		pathIndex--;
+		swat2.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (pathIndex).gameObject.GetComponent<PathManager> ();
+		pathIndex--;
+		swat1.GetComponent<splineMove> ().pathContainer = teamPaths.transform.GetChild (pathIndex).gameObject.GetComponent<PathManager> ();
 	}
 
 	void Start ()

@@ -318,16 +318,16 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
         }
         if (go.name.Contains("Enemy"))
         {
-            EnemySoldier enm = go.GetComponent<EnemySoldier>();
+            EnemySoldier enemy = go.GetComponent<EnemySoldier>();
             // Each headshot adds its reward to the saved cash right away, so the cash stays even
             // if the level later fails.
-            if (enm.deathReason == EnemySoldier.EnemyDeathReason.Headshot)
+            if (enemy.deathReason == EnemySoldier.EnemyDeathReason.Headshot)
             {
                 headshots++;
                 PlayerPrefs.SetInt("CashReward", PlayerPrefs.GetInt("CashReward") + headshotReward);
                 PlayerPrefs.Save();
             }
-            if (enm.deathReason == EnemySoldier.EnemyDeathReason.NormalShot)
+            if (enemy.deathReason == EnemySoldier.EnemyDeathReason.NormalShot)
             {
                 normalKills++;
             }
