@@ -517,7 +517,7 @@ public class GamePlay : MonoBehaviour {
 								Destroy(headshotText,3.0f);
 								
 								iTween.ScaleTo(headshotText,iTween.Hash("scale",PlayerGUIComponent.text_headshot.transform.localScale*0.8f, "time", .2f, "easetype", iTween.EaseType.easeInExpo));
-								iTween.PunchRotation(headshotText,iTween.Hash("z", 10, "time", 1, "easytype", iTween.EaseType.easeInExpo));
+								iTween.PunchRotation(headshotText,iTween.Hash("z", 10, "time", 1, "easetype", iTween.EaseType.easeInExpo));
 								iTween.MoveTo(headshotText, iTween.Hash("y", 8.0f, "islocal", true, "delay", 0.3f, "time", 2.0f));
 								iTween.FadeTo(headshotText,iTween.Hash("amount",0,"delay",2.0f,"time",1.0f));
 
