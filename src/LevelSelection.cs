@@ -67,7 +67,7 @@ public class LevelSelection : MonoBehaviour
             }
             else
             {
-                levelView.GetComponent<Image>().sprite = images[15 + (current - 1)];
+                levelView.GetComponent<Image>().sprite = images[GameConstants.TOTAL_KILLZONE_MISSIONS + (current - 1)];
             }
         }
     }
@@ -76,7 +76,7 @@ public class LevelSelection : MonoBehaviour
     {
 		audio.Play ();
         int current = int.Parse(levelNoText.GetComponent<Text>().text);
-        if (current < 15)
+        if (current < GameConstants.TOTAL_KILLZONE_MISSIONS)
         {
             ++current;
             slider = current;
@@ -91,7 +91,7 @@ public class LevelSelection : MonoBehaviour
             }
             else
             {
-                levelView.GetComponent<Image>().sprite = images[15 + (current - 1)];
+                levelView.GetComponent<Image>().sprite = images[GameConstants.TOTAL_KILLZONE_MISSIONS + (current - 1)];
             }
 
         }

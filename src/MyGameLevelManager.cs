@@ -255,7 +255,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
     {
         yield return new WaitForSeconds(3);
         // Level 15 is the last one, so it has no Next button.
-        if (currentLevel == 15)
+        if (currentLevel == GameConstants.TOTAL_KILLZONE_MISSIONS)
         {
             dialog_LevelComplete.transform.FindChild("Next").gameObject.SetActive(false);
         }
@@ -275,7 +275,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
             Debug.Log("Last is :" + PlayerPrefs.GetInt("LastLevelPlayed"));
             Debug.Log("Current  is :" + PlayerPrefs.GetInt("LevelNo") + "    " + currentLevel);
 
-            if (PlayerPrefs.GetInt("UnlockedLevels") < 15)
+            if (PlayerPrefs.GetInt("UnlockedLevels") < GameConstants.TOTAL_KILLZONE_MISSIONS)
             {
                 PlayerPrefs.SetInt("UnlockedLevels", PlayerPrefs.GetInt("UnlockedLevels") + 1);
                 PlayerPrefs.SetInt("LastLevelPlayed", currentLevel);
@@ -363,7 +363,7 @@ public class MyGameLevelManager : MonoBehaviour {//Game Manager Script
 	{
         // After the last level, LevelNo goes back to 1, yet currentLevel stays 15 when it is
         // written to LoadLevel.
-        if (currentLevel >= 15)
+        if (currentLevel >= GameConstants.TOTAL_KILLZONE_MISSIONS)
         {
             PlayerPrefs.SetInt("LevelNo", 1);
         }
