@@ -256,8 +256,7 @@ public class GamePlay : MonoBehaviour {
 		// Borrows a minute when the seconds part reaches zero or below, e.g. mm=1, ss=30: at 30 s
 		// elapsed ss becomes 90 and mm 0, so the clock reads 0:60 and then counts down to 0:0 at
 		// 90 s.
-		int pS = ss-seconds;
-		if(pS <= 0)
+		if(ss-seconds <= 0)
 		{
 			if(mm != 0)
 			{

@@ -65,8 +65,7 @@ public class Utils{
 	}
 
 	public static float getMultiObjectValueX(float oldObjectWidth_){
-		float objScaleX = oldObjectWidth_;
-		return (objScaleX  * 640f / 960f) *Screen.width/Screen.height;
+		return (oldObjectWidth_  * 640f / 960f) *Screen.width/Screen.height;
 	}
 	
 	public static float getMultiObjectY(Transform obj){
@@ -76,8 +75,7 @@ public class Utils{
 	}
 	
 	public static float getMultiObjPosX(float x) {
-		float x1 = (x * 640f / 960f) * Screen.width / Screen.height;
-		return x1;
+		return (x * 640f / 960f) * Screen.width / Screen.height;
 	}
 	
 	public static bool isInternetConnected() {
